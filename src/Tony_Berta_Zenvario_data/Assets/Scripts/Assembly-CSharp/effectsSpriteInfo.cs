@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class effectsSpriteInfo
+{
+	public static SPRSpriteInfo[] spriteInfo = new SPRSpriteInfo[]
+	{
+		new SPRSpriteInfo(0, 0, new Vector2(0.0078125f, 0.9921875f), new Vector2(0.140625f, 0.8583984f), 136, 137, new Vector2(68f, 68f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1015625f, 0.640625f), new Vector2(0.1660156f, 0.5761719f), 66, 66, new Vector2(33f, 33f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.4140625f, 0.6328125f), new Vector2(0.4785156f, 0.5693359f), 66, 65, new Vector2(33f, 32f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.734375f, 0.640625f), new Vector2(0.7988281f, 0.5761719f), 66, 66, new Vector2(33f, 33f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.4921875f, 0.6328125f), new Vector2(0.5566406f, 0.5722656f), 66, 62, new Vector2(33f, 29f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1796875f, 0.640625f), new Vector2(0.2333984f, 0.5810547f), 55, 61, new Vector2(29f, 28f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8984375f, 0.640625f), new Vector2(0.9628906f, 0.5761719f), 66, 66, new Vector2(33f, 33f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.3359375f, 0.6328125f), new Vector2(0.4003906f, 0.5683594f), 66, 66, new Vector2(33f, 33f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8046875f, 0.9921875f), new Vector2(0.9179688f, 0.8759766f), 116, 119, new Vector2(58f, 54f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.421875f, 0.9921875f), new Vector2(0.5478516f, 0.8720703f), 129, 123, new Vector2(65f, 58f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1484375f, 0.9921875f), new Vector2(0.2753906f, 0.8720703f), 130, 123, new Vector2(65f, 58f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.734375f, 0.859375f), new Vector2(0.7910156f, 0.8027344f), 58, 58, new Vector2(33f, 25f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.2421875f, 0.578125f), new Vector2(0.2939453f, 0.5292969f), 53, 50, new Vector2(33f, 17f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8125f, 0.578125f), new Vector2(0.8574219f, 0.5244141f), 46, 55, new Vector2(21f, 22f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.9296875f, 0.9921875f), new Vector2(0.9892578f, 0.8935547f), 61, 101, new Vector2(28f, 36f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.4921875f, 0.75f), new Vector2(0.5673828f, 0.6435547f), 77, 109, new Vector2(37f, 44f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0f, 0.8505859f), new Vector2(0.08789063f, 0.7373047f), 90, 116, new Vector2(45f, 51f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.265625f, 0.859375f), new Vector2(0.3613281f, 0.7412109f), 98, 121, new Vector2(51f, 56f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8046875f, 0.8671875f), new Vector2(0.9121094f, 0.7451172f), 110, 125, new Vector2(57f, 60f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1484375f, 0.859375f), new Vector2(0.2539063f, 0.7353516f), 108, 127, new Vector2(56f, 62f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.5625f, 0.9921875f), new Vector2(0.6708984f, 0.8671875f), 111, 128, new Vector2(56f, 63f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.6796875f, 0.9921875f), new Vector2(0.7900391f, 0.8701172f), 113, 125, new Vector2(56f, 60f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1015625f, 0.84375f), new Vector2(0.1142578f, 0.828125f), 13, 16, new Vector2(7f, 7f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.2890625f, 0.9921875f), new Vector2(0.4101563f, 0.8671875f), 124, 128, new Vector2(62f, 63f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.015625f, 0.5703125f), new Vector2(0.06347656f, 0.5224609f), 49, 49, new Vector2(24f, 24f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.125f, 0.84375f), new Vector2(0.1357422f, 0.8330078f), 11, 11, new Vector2(5f, 5f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.6484375f, 0.6328125f), new Vector2(0.7167969f, 0.5830078f), 70, 51, new Vector2(33f, 42f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.5703125f, 0.6328125f), new Vector2(0.6386719f, 0.5800781f), 70, 54, new Vector2(33f, 45f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.25f, 0.7265625f), new Vector2(0.3183594f, 0.6572266f), 70, 71, new Vector2(33f, 62f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.171875f, 0.7265625f), new Vector2(0.2402344f, 0.6542969f), 70, 74, new Vector2(33f, 65f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8125f, 0.734375f), new Vector2(0.8808594f, 0.6611328f), 70, 75, new Vector2(33f, 66f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.015625f, 0.7265625f), new Vector2(0.08398438f, 0.6533203f), 70, 75, new Vector2(33f, 66f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.09375f, 0.7265625f), new Vector2(0.1621094f, 0.6533203f), 70, 75, new Vector2(33f, 66f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.734375f, 0.734375f), new Vector2(0.8027344f, 0.6542969f), 70, 82, new Vector2(33f, 73f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.921875f, 0.7421875f), new Vector2(0.9902344f, 0.6533203f), 70, 91, new Vector2(33f, 82f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.375f, 0.7421875f), new Vector2(0.4433594f, 0.6455078f), 70, 99, new Vector2(33f, 90f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.65625f, 0.75f), new Vector2(0.7246094f, 0.6435547f), 70, 109, new Vector2(33f, 100f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.578125f, 0.75f), new Vector2(0.6464844f, 0.6416016f), 70, 111, new Vector2(33f, 102f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.921875f, 0.8671875f), new Vector2(0.9902344f, 0.7558594f), 70, 114, new Vector2(33f, 105f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.015625f, 0.640625f), new Vector2(0.08789063f, 0.5800781f), 74, 62, new Vector2(38f, 31f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.25f, 0.6484375f), new Vector2(0.3261719f, 0.5878906f), 78, 62, new Vector2(40f, 31f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.8125f, 0.6484375f), new Vector2(0.8886719f, 0.5878906f), 78, 62, new Vector2(40f, 31f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.1796875f, 0.5703125f), new Vector2(0.2226563f, 0.53125f), 44, 40, new Vector2(22f, 21f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.375f, 0.859375f), new Vector2(0.4824219f, 0.7558594f), 110, 106, new Vector2(95f, 79))
+			,
+		new SPRSpriteInfo(0, 0, new Vector2(0.6171875f, 0.859375f), new Vector2(0.7226563f, 0.7617188f), 108, 100, new Vector2(91f, 69f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.4921875f, 0.859375f), new Vector2(0.6054688f, 0.7617188f), 116, 100, new Vector2(99f, 71f)),
+		new SPRSpriteInfo(0, 0, new Vector2(0.734375f, 0.7890625f), new Vector2(0.7802734f, 0.7441406f), 47, 46, new Vector2(22f, 23f))
+	};
+}
