@@ -94,11 +94,11 @@ public partial class GameController : MonoBehaviour
 				GameController.SpriteOverlay.Insert2DSprite(rankPos, rankScale, rankColor, 170);
 			}
 		}
-		if (GameController.TheJoyScript.TypeController == 1)
+		if (TheJoyScript.TypeController == 1)
 		{
-			Vector3 padPos = new Vector3(170f - 200f * (1f - GameController.TheJoyScript.ControllerArrival), 600f, 0f);
+			Vector3 padPos = new Vector3(170f - 200f * (1f - TheJoyScript.ControllerArrival), 600f, 0f);
 			float alpha;
-			if ((GameController.TheJoyScript.JoyButton & 4u) != 0u)
+			if ((TheJoyScript.JoyButton & 4u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -107,7 +107,7 @@ public partial class GameController : MonoBehaviour
 				alpha = 0.5f;
 			}
 			GameController.SpriteOverlay.Insert2DSprite(padPos, Vector3.one, new Color(1f, 1f, 1f, alpha), 0f, 106);
-			if ((GameController.TheJoyScript.JoyButton & 1u) != 0u)
+			if ((TheJoyScript.JoyButton & 1u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -115,11 +115,11 @@ public partial class GameController : MonoBehaviour
 			{
 				alpha = 0.5f;
 			}
-			if (GameController.TheJoyScript.PadUseUp)
+			if (TheJoyScript.PadUseUp)
 			{
 				GameController.SpriteOverlay.Insert2DSprite(padPos, Vector3.one, new Color(1f, 1f, 1f, alpha), 90f, 106);
 			}
-			if ((GameController.TheJoyScript.JoyButton & 8u) != 0u)
+			if ((TheJoyScript.JoyButton & 8u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -128,7 +128,7 @@ public partial class GameController : MonoBehaviour
 				alpha = 0.5f;
 			}
 			GameController.SpriteOverlay.Insert2DSprite(padPos, Vector3.one, new Color(1f, 1f, 1f, alpha), 180f, 106);
-			if ((GameController.TheJoyScript.JoyButton & 2u) != 0u)
+			if ((TheJoyScript.JoyButton & 2u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -136,13 +136,13 @@ public partial class GameController : MonoBehaviour
 			{
 				alpha = 0.5f;
 			}
-			if (GameController.TheJoyScript.PadUseDown)
+			if (TheJoyScript.PadUseDown)
 			{
 				GameController.SpriteOverlay.Insert2DSprite(padPos, Vector3.one, new Color(1f, 1f, 1f, alpha), 270f, 106);
 			}
-			Vector3 firstButtonPos = new Vector3(1000f + 300f * (1f - GameController.TheJoyScript.ControllerArrival), 650f, 0f);
-			Vector3 secondButtonPos = new Vector3(1150f + 300f * (1f - GameController.TheJoyScript.ControllerArrival), 500f, 0f);
-			if ((GameController.TheJoyScript.JoyButton & 16u) != 0u)
+			Vector3 firstButtonPos = new Vector3(1000f + 300f * (1f - TheJoyScript.ControllerArrival), 650f, 0f);
+			Vector3 secondButtonPos = new Vector3(1150f + 300f * (1f - TheJoyScript.ControllerArrival), 500f, 0f);
+			if ((TheJoyScript.JoyButton & 16u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -151,7 +151,7 @@ public partial class GameController : MonoBehaviour
 				alpha = 0.5f;
 			}
 			GameController.SpriteOverlay.Insert2DSprite(firstButtonPos, Vector3.one, new Color(1f, 1f, 1f, alpha), 96);
-			if ((GameController.TheJoyScript.JoyButton & 32u) != 0u)
+			if ((TheJoyScript.JoyButton & 32u) != 0u)
 			{
 				alpha = 1f;
 			}
@@ -392,7 +392,7 @@ public partial class GameController : MonoBehaviour
 			}
 			if ((GameController.VblCounter_Display & 63) == 0 && !GameController.TheHeroScript.OnTourelle)
 			{
-				this.PlayUISound(this.SOUND_warningmissile, 0.6f, 1f);
+				PlayUISound(this.SOUND_warningmissile, 0.6f, 1f);
 			}
 			GameController.WarningMissile--;
 		}
@@ -415,7 +415,7 @@ public partial class GameController : MonoBehaviour
 				{
 					if (frame == 0 || frame == 30)
 					{
-						this.PlayUISound(this.SOUND_go, 1f, 1f);
+						PlayUISound(this.SOUND_go, 1f, 1f);
 					}
 					if ((frame >= 0 && frame < 20) || (frame >= 30 && frame < 55))
 					{

@@ -3,6 +3,14 @@ using System.Runtime.InteropServices;
 
 public class NativeCalls
 {
+	public class TaskNetwork
+	{
+		public const int TASK_NONE = 0;
+		public const int TASK_HIGH_PLUGIN = 1;
+		public const int TASK_GET_TABLE = 2;
+		public const int TASK_SEND_SCORE = 3;
+	}
+
 	[DllImport("ExZeus2")]
 	static extern int obbDownloadTask(int x);
 	[DllImport("ExZeus2")]

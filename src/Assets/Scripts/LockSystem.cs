@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class LockSystem
+{
+	public void ClearAllLock()
+	{
+	}
+
+	public void ManageLock()
+	{
+	}
+}

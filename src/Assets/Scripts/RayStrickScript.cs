@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class RayStrickScript : MonoBehaviour
+{
+	public void Init(bool fake)
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SnowBallScript : MonoBehaviour
+{
+	public void Init()
+	{
+	}
+}

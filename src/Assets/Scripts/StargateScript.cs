@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class StargateScript : MonoBehaviour
+{
+	public void Init(float percentage)
+	{
+	}
+}

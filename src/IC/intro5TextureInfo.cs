@@ -1,0 +1,7 @@
+using UnityEngine;
+
+// Blank placeholder: the art of this sheet is missing.
+public class intro5TextureInfo
+{
+	public static SPRSpriteInfo[] textureInfo = SPRSpriteInfo.Blank(1, 1280, 800);
+}

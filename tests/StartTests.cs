@@ -1,0 +1,84 @@
+using System.IO;
+using Player;
+using UnityEngine;
+using Xunit;
+
+public class StartTests
+{
+	public static Scene NewScene(string name, bool offline = false)
+	{
+		string save = Path.Combine(Path.GetTempPath(), "exzeus2-tests", name);
+		if (Directory.Exists(save))
+			Directory.Delete(save, true);
+		return new Scene(save, 1, offline, new StringWriter());
+	}
+
+	[Fact]
+	public void StartsThroughLogosAndIntroToTheTitle()
+	{
+		Scene scene = NewScene("start");
+		scene.Input.Add("200", "touch", "640", "400");
+		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
+		string log = scene.Output.ToString();
+		Assert.Contains("movie LogoAndroid.mp4", log);
+		Assert.Contains("movie LogoNvidia.mp4", log);
+		Assert.Contains("voice IntroVoice1", log);
+		Assert.Contains("PHASE_rate", log);
+		scene.Frame();
+		Assert.Contains("music MusicTitle", scene.Output.ToString());
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
+
+	[Fact]
+	public void SpriteQuadSitsOnItsHotSpotWithItsSize()
+	{
+		Engine.Reset();
+		GameObject cam = new GameObject("cam");
+		SpriteRenderer.RenderingParameters[] rp = new SpriteRenderer.RenderingParameters[1];
+		rp[0].autoResetList = true;
+		rp[0].renderQueue = 4000;
+		SpriteRenderer s = cam.AddComponent<SpriteRenderer>();
+		s.Initialize(SpriteRenderer.CameraType.CameraType2D, 8, rp, 2);
+		Texture2D tex = new Texture2D(64, 64);
+		s.AddInfo(new SPRSpriteInfo[] { new SPRSpriteInfo(0, 0, new Vector2(0.25f, 0.75f), new Vector2(0.5f, 0.5f), 40, 20, new Vector2(10, 20)) }, tex);
+		s.Insert2DSprite(new Vector3(100, 200, 0), new Vector3(2, 1, 1), Color.red, 0);
+		Engine.Step();
+		DrawCall d = Assert.Single(Engine.Drawn);
+		Assert.Equal(tex, d.material.mainTexture);
+		Assert.Equal(new Vector3(80, 180, 0), d.vertices[2]);
+		Assert.Equal(new Vector3(160, 200, 0), d.vertices[1]);
+		Assert.Equal(new Vector2(0.25f, 0.75f), d.uv[2]);
+		Assert.Equal(Color.red, d.colors[0]);
+		Engine.Step();
+		Assert.Empty(Engine.Drawn);
+	}
+
+	[Fact]
+	public void TouchZoneSeesOnlyFingersInsideIt()
+	{
+		Engine.Reset();
+		Input.SetTouch(0, new Vector2(100, 800 - 300));
+		Engine.Step();
+		TheJoyScript.Run();
+		Assert.True(TheJoyScript.TouchZone(50, 250, 100, 100));
+		Assert.False(TheJoyScript.TouchZone(200, 250, 100, 100));
+		Assert.Equal(10f, TheJoyScript.TouchZoneY(0, 200, 200, 180));
+		Input.ReleaseTouch(0);
+		Engine.Step();
+		TheJoyScript.Run();
+		Assert.False(TheJoyScript.TouchZone(50, 250, 100, 100));
+	}
+
+	[Fact]
+	public void TitleMusicEndsWithItsClipAndTheTitleLeaves()
+	{
+		Scene scene = NewScene("music");
+		scene.Input.Add("200", "touch", "640", "400");
+		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
+		scene.Frame();
+		int start = scene.FrameNumber;
+		Assert.True(scene.RunUntil(delegate { return !GameController.IsMusicPlaying(); }, 1000));
+		Assert.Equal((int)(Engine.BlankClipLength * 45), scene.FrameNumber - start, 2f);
+		Assert.True(scene.RunUntilPhase("PHASE_highscore", 100));
+	}
+}
