@@ -91,6 +91,13 @@ namespace Player
 			get { return PhaseField.GetValue(null).ToString(); }
 		}
 
+		// straight into a phase, as the game's own routing would enter it (for tests that start past the title)
+		public void GoToPhase(string phase)
+		{
+			PhaseField.SetValue(null, Enum.Parse(typeof(GameController.PHASE_GAME), phase));
+			GameController.TypePhaseGame = 0;
+		}
+
 		public int FrameNumber
 		{
 			get { return Engine.FrameCount; }

@@ -141,6 +141,13 @@ static class Messages
         return null;
     }
 
+    internal static bool Has(Type t, string name)
+    {
+        var key = (t, name);
+        if (!byName.TryGetValue(key, out var m)) byName[key] = m = Find(t, name, 1);
+        return m != null;
+    }
+
     internal static bool Send(MonoBehaviour target, string name, object value)
     {
         var key = (target.GetType(), name);

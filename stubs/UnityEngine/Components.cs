@@ -60,13 +60,33 @@ public class Light : Behaviour
 public class Collider : Component
 {
     public bool enabled { get; set; } = true;
-    public Bounds bounds => new Bounds(transform.position, transform.localScale);
+    public bool isTrigger { get; set; }
+    public virtual Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
-    internal override void CopyFrom(Component src, Dictionary<Object, Object> map) => enabled = ((Collider)src).enabled;
+    internal override void CopyFrom(Component src, Dictionary<Object, Object> map) => CopyDeclaredFields(typeof(Collider), src);
 }
 
-public class BoxCollider : Collider { }
-public class SphereCollider : Collider { }
+// Axis-aligned: the box turns with nothing, it only moves and scales with its object.
+public class BoxCollider : Collider
+{
+    public Vector3 center { get; set; }
+    public Vector3 size { get; set; } = Vector3.one;
+    public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+
+    internal override void CopyFrom(Component src, Dictionary<Object, Object> map) { base.CopyFrom(src, map); CopyDeclaredFields(typeof(BoxCollider), src); }
+}
+
+public class SphereCollider : Collider
+{
+    public Vector3 center { get; set; }
+    public float radius { get; set; } = 0.5f;
+    public override Bounds bounds
+    {
+        get { Vector3 s = transform.lossyScale; float d = 2f * radius * Mathf.Max(s.x, Mathf.Max(s.y, s.z)); return new Bounds(transform.TransformPoint(center), new Vector3(d, d, d)); }
+    }
+
+    internal override void CopyFrom(Component src, Dictionary<Object, Object> map) { base.CopyFrom(src, map); CopyDeclaredFields(typeof(SphereCollider), src); }
+}
 
 public class AnimationState
 {

@@ -78,6 +78,32 @@ public static class Engine
         PlayerPrefs.Forget();
     }
 
+    // No physics, only trigger contacts: a script with OnTriggerStay(Collider) hears of every enabled collider of
+    // another object (outside its own hierarchy) whose bounds overlap its own object's collider.
+    static void Triggers()
+    {
+        List<Collider> colliders = null;
+        foreach (var b in behaviours.ToArray())
+        {
+            if (!b.Runs || !Messages.Has(b.GetType(), "OnTriggerStay")) continue;
+            var mine = b.GetComponent<Collider>();
+            if (mine == null || !mine.enabled) continue;
+            if (colliders == null)
+            {
+                colliders = new List<Collider>();
+                foreach (var g in scene)
+                    if (!g.destroyed && g.activeSelf)
+                        foreach (var c in g.GetComponents<Collider>()) if (c.enabled) colliders.Add(c);
+            }
+            Bounds box = mine.bounds;
+            Transform root = Root(b.transform);
+            foreach (var c in colliders)
+                if (Root(c.transform) != root && box.Intersects(c.bounds)) Messages.Send(b, "OnTriggerStay", c);
+        }
+    }
+
+    static Transform Root(Transform t) { while (t.parent != null) t = t.parent; return t; }
+
     // One frame: time, touches, Start/Update, LateUpdate, OnRenderObject, audio, pending destroys.
     public static void Step()
     {
@@ -87,6 +113,8 @@ public static class Engine
 
         // Scripts that exist at the frame's start: pending Starts first, then Updates
         // (a script switched on meanwhile still gets its Start just before its first Update).
+        Triggers();
+
         var snapshot = behaviours.ToArray();
         foreach (var b in snapshot)
             if (b.Runs && !b.started) { b.started = true; b.Call(Messages.Start); }
