@@ -35,8 +35,28 @@ public partial class GameController : MonoBehaviour
 		Heros_Score += CompenseScore(score);
 	}
 
+	// a new game from the cold start values (the credits ride in the high bytes of the skins), or the saved one
 	public static void Init_Debut_Game(bool continueGame)
 	{
+		GameIsAContinueGame = false;
+		if (continueGame)
+		{
+			SaveToGame();
+			return;
+		}
+		Heros_Score = 0;
+		Heros_Gold = 0;
+		Heros_Energy_nb = Heros_Energy = DataOption.ColdStart_Heros_Energy_nb;
+		Heros_Shield_nb = Heros_Shield = DataOption.ColdStart_Heros_Shield_nb;
+		Heros_Lock_nb = Heros_Lock = DataOption.ColdStart_Heros_Lock_nb;
+		Heros_Skin_Defense = DataOption.ColdStart_Heros_Skin_Defense & 0xff;
+		Heros_Skin_Speed = DataOption.ColdStart_Heros_Skin_Speed & 0xff;
+		Heros_Skin_Weapon = DataOption.ColdStart_Heros_Skin_Weapon;
+		for (int i = 0; i < 3; i++)
+			Heros_Super_Weapon[i] = 0;
+		for (int i = 0; i < 32; i++)
+			NmiPresentation[i] = false;
+		J_Level = TableProgression[0];
 	}
 
 	void free_game()
