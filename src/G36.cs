@@ -2633,7 +2633,7 @@ public static class OptionScript {
 
 			r.Key=sKey;
 
-			byte[] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**");
+			byte[] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**EXZ2*");
 
 			byte [] Xusi = System.Text.Encoding.ASCII.GetBytes(Suffixe.ToString());
 		
@@ -2698,7 +2698,7 @@ public static class OptionScript {
             Rijndael rr = Rijndael.Create();
             rr.Padding = PaddingMode.PKCS7;
 
-			byte [] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**");
+			byte [] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**EXZ2*");
 
 			byte [] Xusi = System.Text.Encoding.ASCII.GetBytes(Suffixe.ToString());
 		
