@@ -1717,6 +1717,7 @@ public static class OptionScript {
 			if( PauseScript.BackHasBeenPressed )
 			{
 				PauseScript.BackHasBeenPressed = false;
+				PauseScript.BackRebond = true;
 				selectedLine = 0;
 				remappingButtons = false;
 				for( int i = 0 ; i < 8 ; i++ )
@@ -2633,7 +2634,7 @@ public static class OptionScript {
 
 			r.Key=sKey;
 
-			byte[] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**");
+			byte[] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX*******");
 
 			byte [] Xusi = System.Text.Encoding.ASCII.GetBytes(Suffixe.ToString());
 		
@@ -2698,7 +2699,7 @@ public static class OptionScript {
             Rijndael rr = Rijndael.Create();
             rr.Padding = PaddingMode.PKCS7;
 
-			byte [] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX**");
+			byte [] sIV = System.Text.Encoding.ASCII.GetBytes("*DALSADEX*******");
 
 			byte [] Xusi = System.Text.Encoding.ASCII.GetBytes(Suffixe.ToString());
 		

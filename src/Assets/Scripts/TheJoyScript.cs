@@ -14,10 +14,19 @@ public static class TheJoyScript
 	public static int NbTouchFinger;
 	public static Vector3 AnalogDir;
 	public static Quaternion CalibrationMatrix = Quaternion.identity;
-	public static int CalibrationFrameCpt;
+	public static int CalibrationFrameCpt;		// frames of calibration left, 0 when none runs
+	static Vector3 CalibrationSum;
+
+	// the tilt of the device held at rest, once calibrated
+	static Vector3 RestGravity = new Vector3(0f, 0f, -1f);
 
 	static KeyCode[] Keys = { KeyCode.UpArrow, KeyCode.DownArrow, KeyCode.LeftArrow, KeyCode.RightArrow, KeyCode.Return, KeyCode.Space, KeyCode.P };
 	static uint[] KeyBits = { 1u, 2u, 4u, 8u, 16u, 32u, 0x80u };
+
+	// joypad: DataOption.UsbControllerRemap[i] holds the code of the control giving RemapBits[i]
+	// (fire, second button, 256, pause, left, right, up, down); a code is a button number,
+	// or 0x100000 + an axis (+ 0x80000 for its positive side): the axes come through the device's plug-in, not here
+	static uint[] RemapBits = { 16u, 32u, 256u, 0x80u, 4u, 8u, 1u, 2u };
 
 	public static void Init()
 	{
@@ -49,6 +58,12 @@ public static class TheJoyScript
 		for (int i = 0; i < Keys.Length; i++)
 			if (Input.GetKey(Keys[i]))
 				joy |= KeyBits[i];
+		for (int i = 0; i < 8; i++)
+		{
+			int code = GameController.DataOption.UsbControllerRemap[i];
+			if (code >= 0 && code < 20 && Input.GetKey(KeyCode.JoystickButton0 + code))
+				joy |= RemapBits[i];
+		}
 
 		if (TypeController == 1)
 		{
@@ -62,9 +77,21 @@ public static class TheJoyScript
 			if (TouchZone(1070, 420, 160, 160)) joy |= 32u;
 		}
 
-		// tilt: the device's gravity seen from the calibrated rest position
+		// calibration: the mean of the tilt read while it runs becomes the rest position
+		if (CalibrationFrameCpt > 0)
+		{
+			CalibrationFrameCpt--;
+			if (CalibrationFrameCpt > 0)
+			{
+				CalibrationSum += Input.acceleration;
+				CalibrationMatrix = Quaternion.FromToRotation(RestGravity, CalibrationSum);
+			}
+		}
+
+		// tilt: the device's gravity seen from the calibrated rest position, z how far it leans sideways
 		Vector3 g = Quaternion.Inverse(CalibrationMatrix) * Input.acceleration;
-		AnalogDir = new Vector3(Mathf.Clamp(g.x * 2f, -1f, 1f), Mathf.Clamp(g.y * 2f, -1f, 1f), 0f);
+		float sensivity = 1f + 2f * GameController.DataOption.TiltSensivity;
+		AnalogDir = new Vector3(Mathf.Clamp(g.x * sensivity, -1f, 1f), Mathf.Clamp(g.y * sensivity, -1f, 1f), Mathf.Clamp(g.x, -1f, 1f));
 		if ((joy & 4u) != 0) AnalogDir.x = -1f;
 		if ((joy & 8u) != 0) AnalogDir.x = 1f;
 		if ((joy & 1u) != 0) AnalogDir.y = 1f;
@@ -99,12 +126,19 @@ public static class TheJoyScript
 		return Mathf.Abs(ListTouchFinger[i].y - (y + height * 0.5f));
 	}
 
+	// about a second and a half of the device held at rest
 	public static void CalibrateStart()
 	{
+		CalibrationFrameCpt = 70;
+		CalibrationSum = Vector3.zero;
 	}
 
+	// the joypad button pressed this frame (its remap code), -1 if none
 	public static int ScanKeys()
 	{
+		for (int i = 0; i < 20; i++)
+			if (Input.GetKeyDown(KeyCode.JoystickButton0 + i))
+				return i;
 		return -1;
 	}
 }
