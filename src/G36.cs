@@ -1717,6 +1717,7 @@ public static class OptionScript {
 			if( PauseScript.BackHasBeenPressed )
 			{
 				PauseScript.BackHasBeenPressed = false;
+				PauseScript.BackRebond = true;
 				selectedLine = 0;
 				remappingButtons = false;
 				for( int i = 0 ; i < 8 ; i++ )
