@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class BidonScript : MonoBehaviour
+// A barrel of a ground zone: a building that one shot blows up.
+public class BidonScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class ManHoleScript : MonoBehaviour
+// A manhole of level 1: a building lying in the street.
+public class ManHoleScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class PannelScript : MonoBehaviour
+// A road sign of level 1: a building that a few shots bring down.
+public class PannelScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

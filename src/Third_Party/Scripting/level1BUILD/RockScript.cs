@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class RockScript : MonoBehaviour
+// A vehicle or road block of a level: a building that its prefab's energy lets the hero blow up.
+public class RockScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }
