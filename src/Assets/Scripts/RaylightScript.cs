@@ -15,7 +15,7 @@ public class RaylightScript : MonoBehaviour
 		transform.rotation = orientation;
 		transform.localScale = new Vector3(zx, zy, zz);
 		renderer.material.color = colorRay;
-		Light l = GetComponentInChildren<Light>();
+		Light l = transform.Find("light").light;
 		l.transform.position = lightPos;
 		l.range = lightRange;
 		l.color = colorLight;
