@@ -159,7 +159,6 @@ public class WorldTests
 		Input.SetKey(KeyCode.Space, true);
 		for (int i = 0; i < 8; i++)
 			scene.Frame();
-		Input.SetKey(KeyCode.Space, false);
 		LockSystem locks = GameController.MissileLockSystem;
 		Assert.Contains(jeep, locks.Target);
 		Assert.DoesNotContain(building, locks.Target);
@@ -167,6 +166,7 @@ public class WorldTests
 		Shoot(jeep, 100);
 		scene.Frame();
 		Assert.DoesNotContain(jeep, locks.Target);
+		Input.SetKey(KeyCode.Space, false);
 	}
 
 	[Fact]
