@@ -59,7 +59,55 @@ public partial class GameController : MonoBehaviour
 		J_Level = TableProgression[0];
 	}
 
+	// everything the level made goes, so that the next level or screen starts clean
 	void free_game()
 	{
+		for (int i = 0; i < NbDynamicObject; i++)
+		{
+			DestroyImmediate(DynamicObject[i]);
+			DynamicObject[i] = null;
+		}
+		NbDynamicObject = 0;
+		for (int i = 0; i < 64; i++)
+		{
+			if (PoolEnemy[i] != null)
+				DestroyImmediate(PoolEnemy[i]);
+			if (PoolVirtualCollision[i] != null)
+				DestroyImmediate(PoolVirtualCollision[i]);
+			PoolEnemy[i] = PoolVirtualCollision[i] = null;
+			PoolEnemyType[i] = -1;
+		}
+		GameObject[] made = { TheHeros, TheTerrain, SkySphere, SnowSystem, CendreSystem };
+		foreach (GameObject o in made)
+			if (o != null)
+				DestroyImmediate(o);
+		TheHeros = TheTerrain = SkySphere = SnowSystem = CendreSystem = null;
+		TheHeroScript = null;
+		TheTerrainScript = null;
+		TheGroundGateScript = null;
+		if (SpriteEffect)
+			DestroyImmediate(SpriteEffect);
+		if (SpritePlanet)
+			DestroyImmediate(SpritePlanet);
+		SpriteEffect = SpritePlanet = null;
+		RemoveOverlay2();
+		TheDMG = null;
+		CurrentStaticAndDynamic = null;
+		StaticAndDynamicReferenceIndex = DebrisGeneratorIndex = null;
+		LensFlareLight.light.enabled = false;
+		LensFlareLight.active = false;
+		RenderSettings.ambientLight = OriginalAmbient;
+		RenderSettings.fogColor = OriginalFog;
+		RenderSettings.fog = false;
+		ModeClignoteLight = ThunderFlag = SlowMotion = HalfSlowMotion = false;
+		TheCamera.camera.clearFlags = CameraClearFlags.SolidColor;
+		TheCameraScript.SetCameraFree(36.0f);
+		StopAllSFX();
+		VentChannel = -1;
+		PauseScript.CanPause = false;
+		PauseScript.PauseStatus = 0;
+		ContinueScript.ContinueStatus = 0;
+		MaterialManager.ResetMaterialManager();
+		FreeAsync = Resources.UnloadUnusedAssets();
 	}
 }
