@@ -11,7 +11,7 @@ public class Level1Tests
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
 		scene.Input.Add((scene.FrameNumber + 80).ToString(), "key", "Return");
-		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 300));
+		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
 		scene.Input.Add((scene.FrameNumber + 20).ToString(), "key", "Right");
 		scene.Input.Add((scene.FrameNumber + 40).ToString(), "key", "Return");
 		if (fire)

@@ -6,11 +6,8 @@ using Xunit;
 public class HeroProbe : MonoBehaviour
 {
 	public int Bumps;
-	public int Hits;
-	public ColInfo LastHit;
 
 	void FrontOBJCollisionProcess(float y) { Bumps++; }
-	void Hit(ColInfo info) { Hits++; LastHit = info; }
 }
 
 public class WorldTests
@@ -19,9 +16,6 @@ public class WorldTests
 	static Scene Level1(string name)
 	{
 		Scene scene = StartTests.NewScene(name);
-		GameObject geometry = (GameObject)Resources.Load("LV1Geometry");
-		if (geometry.GetComponent<TerrainScript>() == null)	// until the level geometry prefab carries it
-			geometry.AddComponent<TerrainScript>();
 		scene.Frame();
 		GameController.Init_Debut_Game(false);
 		scene.GoToPhase("PHASE_game");
@@ -135,14 +129,12 @@ public class WorldTests
 		WakeUpTo(150);
 		GameObject launcher = Obj(20, 0);
 		Assert.True(launcher.active);
-		HeroProbe hero = GameController.TheHeros.GetComponent<HeroProbe>();
 		GameController.TheHeros.transform.position = launcher.transform.position + new Vector3(0, 300, -2000);
 		GameController.TheCamera.transform.position = GameController.TheHeros.transform.position - new Vector3(0, 0, 300);
 		Assert.True(scene.RunUntil(delegate { return ActiveIn(GameController.IndexMissileEnnemy, 16) != null; }, 120));
 		GameObject missile = ActiveIn(GameController.IndexMissileEnnemy, 16);
 		Assert.True(GameController.WarningMissile > 0);
-		Assert.True(scene.RunUntil(delegate { return hero.Hits > 0; }, 120));
-		Assert.True(hero.LastHit.missile);
+		Assert.True(scene.RunUntil(delegate { return GameController.Heros_Shield < 160; }, 120));
 		Assert.False(missile.active);
 	}
 

@@ -24,6 +24,7 @@ public class HeroScript : MonoBehaviour
 	float Distance;				// along the path
 	float GroundBlend;			// 0 flying .. 1 on the ground
 	float FireDelay;
+	bool LockHeld;
 	float Invulnerable;
 	float BumpDelay;
 	float BikeDelay;
@@ -58,6 +59,8 @@ public class HeroScript : MonoBehaviour
 			Continued();
 		float dt = GameController.DeltaTimeFloat;
 		uint joy = GameController.runjoy();
+		if (TheJoyScript.TypeController == 0 && TheJoyScript.NbTouchFinger > 0)
+			joy |= 16u;		// with the tilt, a finger on the screen fires
 		if (GameController.Heros_Energy <= 0)
 			joy = 0;
 		Invulnerable -= dt;
@@ -126,17 +129,24 @@ public class HeroScript : MonoBehaviour
 				GameController.PlayExtra3D(from, GameController.GCO.SOUND_bullet, 0.3f, 1);
 			}
 		}
-		if ((joy & 32u) != 0)
+		// the second button held locks targets (LockSystem); let go, a missile flies to each locked one
+		if ((TheJoyScript.JoyButton & 32u) != 0 && GameController.Heros_Energy > 0)
+			LockHeld = true;
+		else if (LockHeld)
 		{
-			GameController.JoyRebond |= 32u;
-			int target = GameScript.NearestEnemy(transform.position, CurrentOrientation * Vector3.forward, 0.7f);
-			GameObject m = GameController.GetMissileFromPool();
-			if (GameController.Heros_Lock >= 20 && target >= 0 && m != null)
+			LockHeld = false;
+			LockSystem locks = GameController.MissileLockSystem;
+			for (int i = 0; i < LockSystem.MAX_LOCK; i++)
 			{
-				GameController.Heros_Lock -= 20;
-				GameScript.Shoot(m, transform.position, CurrentOrientation * new Vector3(0, 600, Speed.z + 1200f), 3f, target);
+				GameObject m = GameController.GetMissileFromPool();
+				if (locks.Target[i] == null || m == null)
+					continue;
+				int target = System.Array.IndexOf(GameController.PoolEnemy, locks.Target[i]);
+				Vector3 way = target >= 0 ? CurrentOrientation * new Vector3(0, 600, Speed.z + 1200f) : (locks.Target[i].transform.position - transform.position).normalized * (Speed.z + 1800f);
+				GameScript.Shoot(m, transform.position, way, 3f, target);
 				GameController.PlayExtra3D(transform.position, GameController.GCO.SOUND_missile, 0.6f, 1);
 			}
+			locks.ClearAllLock();
 		}
 	}
 

@@ -29,6 +29,7 @@ public class SpriteRenderer : MonoBehaviour
 	private RenderingParameters[] Params;
 	private System.Collections.Generic.List<Quad>[] Lists;
 	private Material[] Materials;
+	private System.Collections.Generic.Dictionary<Texture2D, Material>[] TexturedMaterials;
 	private Mesh[,] Meshes;
 	private int NbBuffer;
 	private int CurrentBuffer;
@@ -44,12 +45,14 @@ public class SpriteRenderer : MonoBehaviour
 		NbBuffer = nbBuffer < 1 ? 1 : nbBuffer;
 		Lists = new System.Collections.Generic.List<Quad>[parameters.Length];
 		Materials = new Material[parameters.Length];
+		TexturedMaterials = new System.Collections.Generic.Dictionary<Texture2D, Material>[parameters.Length];
 		Meshes = new Mesh[parameters.Length, NbBuffer];
 		for (int i = 0; i < parameters.Length; i++)
 		{
 			Lists[i] = new System.Collections.Generic.List<Quad>();
 			Materials[i] = new Material(Shader.Find(ShaderName(parameters[i].blending)));
 			Materials[i].renderQueue = parameters[i].renderQueue;
+			TexturedMaterials[i] = new System.Collections.Generic.Dictionary<Texture2D, Material>();
 			for (int b = 0; b < NbBuffer; b++)
 				Meshes[i, b] = new Mesh();
 		}
@@ -99,6 +102,9 @@ public class SpriteRenderer : MonoBehaviour
 			for (int b = 0; b < NbBuffer; b++)
 				Object.DestroyImmediate(Meshes[i, b]);
 			Object.DestroyImmediate(Materials[i]);
+			foreach (Material m in TexturedMaterials[i].Values)
+				Object.DestroyImmediate(m);
+			TexturedMaterials[i].Clear();
 		}
 		Infos.Clear();
 		InfoTextures.Clear();
@@ -331,8 +337,7 @@ public class SpriteRenderer : MonoBehaviour
 				mesh.uv = uv;
 				mesh.colors = c;
 				mesh.triangles = t;
-				Materials[i].mainTexture = tex;
-				Graphics.DrawMesh(mesh, Matrix4x4.identity, Materials[i], gameObject.layer, cam);
+				Graphics.DrawMesh(mesh, Matrix4x4.identity, MaterialFor(i, tex), gameObject.layer, cam);
 				if (!Params[i].autoResetList)
 					KeptAfterDraw(i, batch);
 			}
@@ -340,6 +345,21 @@ public class SpriteRenderer : MonoBehaviour
 				list.AddRange(Kept[i]);
 		}
 		Kept = null;
+	}
+
+	// one material per texture of a list
+	Material MaterialFor(int i, Texture2D tex)
+	{
+		if (tex == null)
+			return Materials[i];
+		Material m;
+		if (!TexturedMaterials[i].TryGetValue(tex, out m))
+		{
+			m = new Material(Materials[i]);
+			m.mainTexture = tex;
+			TexturedMaterials[i][tex] = m;
+		}
+		return m;
 	}
 
 	private System.Collections.Generic.List<Quad>[] Kept;
