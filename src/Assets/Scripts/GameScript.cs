@@ -54,16 +54,6 @@ public static partial class GameScript
 		PlayLevel(Level1Waves, Level1Zones, 17, 1200, GameController.MUSIC.MUSIC_level1);
 	}
 
-	// levels still to write (each into its own GameScript.LevelN.cs)
-	public static void Level0A() { }
-	public static void Level0B() { }
-	public static void Level0C() { }
-	public static void Level0D() { }
-	public static void Level2() { }
-	public static void Level3() { }
-	public static void Level4() { }
-	public static void Level5() { }
-
 	static void PlayLevel(int[] waves, int[] zones, short boss, int bossLife, GameController.MUSIC music)
 	{
 		float dt = GameController.DeltaTimeFloat;

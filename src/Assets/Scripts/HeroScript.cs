@@ -5,7 +5,7 @@ using UnityEngine;
 // waits at the checkpoint until the ground enemies are down; it shoots (fire: green bullets, second button:
 // a homing missile for 20 of Heros_Lock), takes hits on its shield first, then on its energy, and calls the
 // continue screen when its energy is gone; what the player answers there resumes the level or ends the game.
-public class HeroScript : MonoBehaviour
+public partial class HeroScript : MonoBehaviour
 {
 	public enum StateRobot { ETAT_ROBOT_FLY, ETAT_ROBOT_GROUND, ETAT_ROBOT_RIDE_BIKE, ETAT_ROBOT_STATIC_BIKE };
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static partial class GameScript
+{
+	public static void Level5()
+	{
+	}
+}
