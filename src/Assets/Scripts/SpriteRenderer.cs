@@ -310,8 +310,15 @@ public class SpriteRenderer : MonoBehaviour
 			{
 				// one mesh per texture of the list
 				Texture2D tex = list[0].tex;
-				System.Collections.Generic.List<Quad> batch = list.FindAll(delegate(Quad q) { return q.tex == tex; });
-				list.RemoveAll(delegate(Quad q) { return q.tex == tex; });
+				System.Collections.Generic.List<Quad> batch = new System.Collections.Generic.List<Quad>();
+				for (int n = list.Count - 1; n >= 0; n--)
+				{
+					if (list[n].tex == tex)
+					{
+						batch.Insert(0, list[n]);
+						list.RemoveAt(n);
+					}
+				}
 				Mesh mesh = Meshes[i, CurrentBuffer];
 				Vector3[] v = new Vector3[batch.Count * 4];
 				Vector2[] uv = new Vector2[batch.Count * 4];
