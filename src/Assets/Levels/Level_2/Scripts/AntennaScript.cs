@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class AntennaScript : MonoBehaviour
+// An antenna of levels 2 and 5: a building that a few shots bring down in its debris.
+public class AntennaScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class StaticOBJOnlyScript : MonoBehaviour
+// A standing object only (levels 2, 4 and 5): a building with no energy, that the hero bumps into but cannot blow up.
+public class StaticOBJOnlyScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

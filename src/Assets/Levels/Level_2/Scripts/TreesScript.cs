@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class TreesScript : MonoBehaviour
+// A tree of level 2: a building that a few shots blow into its debris.
+public class TreesScript : BuildingScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }
