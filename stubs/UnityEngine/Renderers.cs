@@ -5,11 +5,11 @@ namespace UnityEngine;
 
 public class Renderer : Component
 {
-    Material[] mats = new Material[0];
+    // A renderer always has at least one material (a plain default one if none was given), made with it so that its clones share it.
+    Material[] mats = { new Material(Shader.Find("Diffuse")) { name = "Default-Diffuse" } };
 
     public bool enabled { get; set; } = true;
 
-    // A renderer always has at least one material (a plain default one if none was given).
     Material[] Slots
     {
         get
