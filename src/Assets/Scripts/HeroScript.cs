@@ -89,8 +89,8 @@ public partial class HeroScript : MonoBehaviour
 		float max = length;
 		if (GameController.MustBeOnGround && (GameScript.groundMAXtoCome > 0 || GameController.Global_Nb_Enenmy_Ground > 0))
 			max = Mathf.Max(Distance, GameController.GroundZoneCheckPoint * length / 1000f);
-		Speed.z = Mathf.Lerp(Speed.z, Distance < max ? MaxSpeed() : 0, Mathf.Clamp01(dt * 2));
-		Distance = Mathf.Min(Distance + Speed.z * dt, max);
+		Speed.z = Mathf.Lerp(Speed.z, Distance < max ? RideSpeed(MaxSpeed()) : 0, Mathf.Clamp01(dt * 2));
+		Distance = Mathf.Clamp(Distance + Speed.z * dt, 0, max);
 		Percent_Progression = Distance / length;
 		GameController.Heros_Progression = (int)(Percent_Progression * 1000);
 
@@ -105,6 +105,7 @@ public partial class HeroScript : MonoBehaviour
 		dir = Vector3.ClampMagnitude(dir, 1);
 		if (GameController.Heros_Energy <= 0)
 			dir = Vector3.zero;
+		dir = RideSteer(dir, dt);
 		Offset += dir * 700f * dt;
 		if (OnGround)
 			Offset.y = Mathf.MoveTowards(Offset.y, 0, 300f * dt);
@@ -166,6 +167,7 @@ public partial class HeroScript : MonoBehaviour
 			float ground = GameController.TheTerrainScript.GetBaseY(ref pos) + 30f;
 			pos.y = Mathf.Max(Mathf.Lerp(pos.y, ground, GroundBlend), ground);
 		}
+		PlaceRide(ref pos);
 		transform.position = pos;
 		transform.rotation = CurrentOrientation * Quaternion.Euler(-Bank.y * 10f, 0, -Bank.x * 30f);
 	}
