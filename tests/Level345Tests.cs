@@ -39,4 +39,21 @@ public class Level345Tests
 		Assert.Contains("music MusicLevel4", log);
 		Assert.Equal(0, Engine.ScriptErrors);
 	}
+
+	[Fact]
+	public void SavedGameAtLevelFivePlaysToTheKnightThenTheShopLeadsToTheEpilogue()
+	{
+		Scene scene = SavedGameAt("level5", 50);
+		Assert.True(scene.RunUntil(delegate { return GameController.BossSpr == 330; }, 9000));
+		Assert.True(scene.RunUntilPhase("PHASE_statrank", 3000));
+		string log = scene.Output.ToString();
+		System.Console.WriteLine(log);
+		Assert.Contains("music MusicLevel5", log);
+		Assert.Equal(0, Engine.ScriptErrors);
+		scene.Input.Add((scene.FrameNumber + 1).ToString(), "up", "Return");
+		scene.Input.Add((scene.FrameNumber + 30).ToString(), "key", "Return");
+		scene.Input.Add((scene.FrameNumber + 60).ToString(), "key", "Return");
+		Assert.True(scene.RunUntilPhase("PHASE_epilogue", 300));
+		Assert.Equal(100, GameController.J_Level);
+	}
 }
