@@ -1,8 +1,11 @@
 using UnityEngine;
 
-public class CaveLightScript : MonoBehaviour
+// A lantern of level 4's caves: a building whose light flickers with the level's lantern intensity.
+public class CaveLightScript : BuildingScript
 {
-	public void Init(int index, int debris)
+	protected override void Update()
 	{
+		base.Update();
+		light.intensity = GameController.LocalLanterneIntensity;
 	}
 }

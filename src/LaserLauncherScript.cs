@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class LaserLauncherScript : MonoBehaviour
+// A laser-guided rocket launcher of levels 4 and 5: a missile launcher that its prefab sets (energy, range, delay).
+public class LaserLauncherScript : MissileLauncherScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

@@ -1,8 +1,11 @@
 using UnityEngine;
 
-public class L5LightPoleScript : MonoBehaviour
+// A light pole of level 5: a building whose lamp blinks with the level's lights while they flicker.
+public class L5LightPoleScript : BuildingScript
 {
-	public void Init(int index, int debris)
+	protected override void Update()
 	{
+		base.Update();
+		light.enabled = !GameController.ModeClignoteLight || GameController.StatusClignoteLight;
 	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class L5ShooterScript : MonoBehaviour
+// A gun turret of level 5: a defence turret that its prefab sets (energy, range, volleys).
+public class L5ShooterScript : BigTourelleScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class L5TunnelShooterScript : MonoBehaviour
+// A flamethrower of level 5's tunnel: a defence turret that its prefab sets to spit short, quick volleys.
+public class L5TunnelShooterScript : BigTourelleScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

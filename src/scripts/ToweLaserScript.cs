@@ -1,8 +1,6 @@
 using UnityEngine;
 
-public class ToweLaserScript : MonoBehaviour
+// A laser tower of level 5: a defence turret that its prefab sets to fire single fast, strong shots from afar.
+public class ToweLaserScript : BigTourelleScript
 {
-	public void Init(int index, int debris)
-	{
-	}
 }

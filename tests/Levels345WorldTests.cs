@@ -1,0 +1,86 @@
+using Player;
+using UnityEngine;
+using Xunit;
+
+public class Levels345WorldTests
+{
+	// a ground level in the game, with its hero and camera held where a test puts them
+	static Scene Level(string name, int level)
+	{
+		Scene scene = StartTests.NewScene(name);
+		for (int i = 0; i < 4; i++)	// until the robot prefabs carry it
+		{
+			GameObject robot = (GameObject)Resources.Load("Robot" + i + "Prefab");
+			if (robot.GetComponent<HeroScript>() == null)
+				robot.AddComponent<HeroScript>();
+		}
+		scene.Frame();
+		GameController.Init_Debut_Game(false);
+		GameController.J_Level = level;
+		scene.GoToPhase("PHASE_game");
+		scene.Frame();
+		GameController.TheHeroScript.enabled = false;
+		GameController.TheCameraScript.enabled = false;
+		GameController.TheHeros.AddComponent<HeroProbe>();
+		return scene;
+	}
+
+	static void WakeUpTo(int level, int progression)
+	{
+		GameController.Heros_Progression = progression;
+		if (level == 30) level3script.WakeUpStaticLevel();
+		if (level == 40) level4script.WakeUpStaticLevel();
+		if (level == 50) level5script.WakeUpStaticLevel();
+	}
+
+	[Theory]
+	[InlineData(30)]
+	[InlineData(40)]
+	[InlineData(50)]
+	public void EachLevelsObjectsWakeAlongItsPathAndItsWorldRuns(int level)
+	{
+		Scene scene = Level("world345-" + level, level);
+		for (int p = 0; p <= 1000; p += 100)
+		{
+			WakeUpTo(level, p);
+			scene.Frame();
+			for (int i = 0; i < GameController.TotalStaticDynamic; i++)
+			{
+				TaggedObjectInfo info = GameController.CurrentStaticAndDynamic[i];
+				if (info.spawnGround == 0 && info.startingPercentage * 1000 <= p && info.startingPercentage * 1000 > p - 100)
+					Assert.True(GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]].active, "item " + info.itemId);
+			}
+		}
+		Assert.Equal(GameController.TotalStaticDynamic, GameController.CurrentProgressionStaticDynamic);
+		if (level == 30)	// the wind rises over the ground and the rocks
+			Assert.True(scene.RunUntil(delegate { return GameController.L3Rock1.renderer.sharedMaterial.GetFloat("_Mul") > 0 && GameController.TheTerrainScript.material[0].GetFloat("_Mul") > 0; }, 300));
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
+
+	[Fact]
+	public void ADefenceTurretFiresWhereTheMovingHeroGoesAndItsBulletsStrikeHim()
+	{
+		Scene scene = Level("world345-turret", 40);
+		WakeUpTo(40, 120);
+		GameObject turret = null;
+		for (int i = 0; i < GameController.TotalStaticDynamic && turret == null; i++)
+			if (GameController.CurrentStaticAndDynamic[i].itemId == 4)
+				turret = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
+		Assert.True(turret.active);
+		HeroProbe hero = GameController.TheHeros.GetComponent<HeroProbe>();
+		GameController.TheHeros.transform.position = turret.transform.position + new Vector3(-600, 300, 1500);
+		GameController.TheCamera.transform.position = turret.transform.position - new Vector3(0, 0, 1000);
+		bool fired = false;
+		for (int f = 0; f < 240 && hero.Hits == 0; f++)
+		{
+			GameController.TheHeros.transform.position += new Vector3(10, 0, 0);		// crossing its line of fire
+			scene.Frame();
+			fired |= GameController.FromDynamic(GameController.IndexRedBullet, 32) != GameController.DynamicObject[GameController.IndexRedBullet];
+		}
+		Assert.True(fired);
+		Assert.Equal(1, hero.Hits);
+		Assert.Equal(5, hero.LastHit.force);
+		Assert.False(hero.LastHit.hit.active);
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
+}
