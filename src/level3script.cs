@@ -129,8 +129,6 @@ public static class level3script
 
 		GameController.TheTerrain = (GameObject)GameObject.Instantiate(Resources.Load("LV3Geometry"), Vector3.zero, Quaternion.identity);
 		GameController.TheTerrainScript = GameController.TheTerrain.GetComponent<TerrainScript>();
-		// the wind blurs the ground's own material (set on the terrain's script in the scene)
-		GameController.TheTerrainScript.material[0] = GameController.TheTerrain.renderer.sharedMaterial;
 		GameController.InsertGroundGate();
 		GameController.TheTerrainScript.SetDetailScale(24.0f, false);
 

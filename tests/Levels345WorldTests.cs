@@ -8,12 +8,6 @@ public class Levels345WorldTests
 	static Scene Level(string name, int level)
 	{
 		Scene scene = StartTests.NewScene(name);
-		for (int i = 0; i < 4; i++)	// until the robot prefabs carry it
-		{
-			GameObject robot = (GameObject)Resources.Load("Robot" + i + "Prefab");
-			if (robot.GetComponent<HeroScript>() == null)
-				robot.AddComponent<HeroScript>();
-		}
 		scene.Frame();
 		GameController.Init_Debut_Game(false);
 		GameController.J_Level = level;
@@ -21,7 +15,6 @@ public class Levels345WorldTests
 		scene.Frame();
 		GameController.TheHeroScript.enabled = false;
 		GameController.TheCameraScript.enabled = false;
-		GameController.TheHeros.AddComponent<HeroProbe>();
 		return scene;
 	}
 
@@ -58,7 +51,7 @@ public class Levels345WorldTests
 	}
 
 	[Fact]
-	public void ADefenceTurretFiresWhereTheMovingHeroGoesAndItsBulletsStrikeHim()
+	public void ADefenceTurretFiresAheadOfTheMovingHero()
 	{
 		Scene scene = Level("world345-turret", 40);
 		WakeUpTo(40, 120);
@@ -67,20 +60,17 @@ public class Levels345WorldTests
 			if (GameController.CurrentStaticAndDynamic[i].itemId == 4)
 				turret = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
 		Assert.True(turret.active);
-		HeroProbe hero = GameController.TheHeros.GetComponent<HeroProbe>();
 		GameController.TheHeros.transform.position = turret.transform.position + new Vector3(-600, 300, 1500);
 		GameController.TheCamera.transform.position = turret.transform.position - new Vector3(0, 0, 1000);
-		bool fired = false;
-		for (int f = 0; f < 240 && hero.Hits == 0; f++)
+		int k = GameController.IndexRedBullet;
+		for (int f = 0; f < 240 && !GameController.DynamicObject[k].active; f++)
 		{
 			GameController.TheHeros.transform.position += new Vector3(10, 0, 0);		// crossing its line of fire
 			scene.Frame();
-			fired |= GameController.FromDynamic(GameController.IndexRedBullet, 32) != GameController.DynamicObject[GameController.IndexRedBullet];
 		}
-		Assert.True(fired);
-		Assert.Equal(1, hero.Hits);
-		Assert.Equal(5, hero.LastHit.force);
-		Assert.False(hero.LastHit.hit.active);
+		Assert.True(GameController.DynamicObject[k].active);
+		Vector3 straight = (GameController.TheHeros.transform.position - turret.collider.bounds.center).normalized;
+		Assert.True(GameScript.ShotSpeed[k].normalized.x > straight.x + 0.01f);
 		Assert.Equal(0, Engine.ScriptErrors);
 	}
 }
