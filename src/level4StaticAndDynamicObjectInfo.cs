@@ -8,6 +8,7 @@ public class level4StaticAndDynamicObjectInfo
 	{
 		new TaggedObjectInfo(8, 0, new Vector3(-521.2f, 0f, 3111.1f), Quaternion.Euler(0f, 15.7f, 0f), Vector3.one, 0.02f),
 		new TaggedObjectInfo(1, 0, new Vector3(1584.5f, 0f, 3632.8f), Quaternion.Euler(0f, 14.2f, 0f), Vector3.one, 0.04f),
+		new TaggedObjectInfo(0, 0, new Vector3(2984.5f, 0f, 3632.8f), Quaternion.Euler(0f, 14.2f, 0f), Vector3.one, 0.04f),
 		new TaggedObjectInfo(5, 0, new Vector3(1049.4f, 0f, 4848.4f), Quaternion.Euler(0f, 12.3f, 0f), Vector3.one, 0.06f),
 		new TaggedObjectInfo(11, 0, new Vector3(2927.1f, 0f, 5572.7f), Quaternion.Euler(0f, 10.2f, 0f), Vector3.one, 0.08f),
 		new TaggedObjectInfo(3, 0, new Vector3(527.5f, 0f, 7030.1f), Quaternion.Euler(0f, 7.9f, 0f), Vector3.one, 0.1f),
@@ -20,6 +21,7 @@ public class level4StaticAndDynamicObjectInfo
 		new TaggedObjectInfo(13, 0, new Vector3(3227.1f, 0f, 14874.1f), Quaternion.Euler(0f, -3.9f, 0f), Vector3.one, 0.25f),
 		new TaggedObjectInfo(10, 0, new Vector3(313.3f, 0f, 16240.6f), Quaternion.Euler(0f, -4.9f, 0f), Vector3.one, 0.28f),
 		new TaggedObjectInfo(5, 0, new Vector3(1761.2f, 0f, 17957.6f), Quaternion.Euler(0f, -5.7f, 0f), Vector3.one, 0.31f),
+		new TaggedObjectInfo(0, 0, new Vector3(3161.2f, 0f, 17957.6f), Quaternion.Euler(0f, -5.7f, 0f), Vector3.one, 0.31f),
 		new TaggedObjectInfo(1, 0, new Vector3(892.7f, 0f, 19455.1f), Quaternion.Euler(0f, -6.8f, 0f), Vector3.one, 0.34f),
 		new TaggedObjectInfo(4, 0, new Vector3(785.5f, 0f, 21028.3f), Quaternion.Euler(0f, -8.3f, 0f), Vector3.one, 0.37f),
 		new TaggedObjectInfo(8, 0, new Vector3(2307.1f, 0f, 22897.1f), Quaternion.Euler(0f, -10.1f, 0f), Vector3.one, 0.4f),
