@@ -517,7 +517,7 @@ public static partial class GameScript
 				GameController.Heros_stat_bonus_collected++;
 				switch (kind)
 				{
-					case 0: GameController.Heros_Gold++; break;
+					case 0: GameController.Heros_Gold += 10; break;
 					case 1: GameController.Heros_Energy = Mathf.Min(GameController.Heros_Energy + 40, GameController.Heros_Energy_nb); break;
 					case 2: GameController.Heros_Shield = Mathf.Min(GameController.Heros_Shield + 40, GameController.Heros_Shield_nb); break;
 					case 3: GameController.Heros_Lock = Mathf.Min(GameController.Heros_Lock + 40, GameController.Heros_Lock_nb); break;
