@@ -95,7 +95,7 @@ public static partial class GameScript
 		SpawnDelay -= dt;
 		if (NbPending > 0 && SpawnDelay <= 0)
 			Spawn();
-		if (BossIndex < 0 && prog >= 950)
+		if (BossIndex < 0 && boss >= 0 && prog >= 950)
 		{
 			GameObject b = GameController.GetEnemyFromPool(boss);
 			if (b != null)
