@@ -445,7 +445,7 @@ public static partial class GameScript
 	// a hit on an enemy of the pool; down, it explodes, scores and drops its bonus; the boss down ends the level
 	public static void EnemyHit(int i, ColInfo info)
 	{
-		if (EnemyLife[i] <= 0)
+		if (EnemyLife[i] <= 0 || GameController.Heros_Energy <= 0)		// a fallen hero's shots still in flight count no more
 			return;
 		bool boss = EnemyPattern[i] == 3;
 		EnemyLife[i] -= info.force;
