@@ -95,7 +95,7 @@ public static partial class GameScript
 		SpawnDelay -= dt;
 		if (NbPending > 0 && SpawnDelay <= 0)
 			Spawn();
-		if (BossIndex < 0 && prog >= 950)
+		if (BossIndex < 0 && boss >= 0 && prog >= 950)
 		{
 			GameObject b = GameController.GetEnemyFromPool(boss);
 			if (b != null)
@@ -445,7 +445,7 @@ public static partial class GameScript
 	// a hit on an enemy of the pool; down, it explodes, scores and drops its bonus; the boss down ends the level
 	public static void EnemyHit(int i, ColInfo info)
 	{
-		if (EnemyLife[i] <= 0)
+		if (EnemyLife[i] <= 0 || GameController.Heros_Energy <= 0)		// a fallen hero's shots still in flight count no more
 			return;
 		bool boss = EnemyPattern[i] == 3;
 		EnemyLife[i] -= info.force;
@@ -517,7 +517,7 @@ public static partial class GameScript
 				GameController.Heros_stat_bonus_collected++;
 				switch (kind)
 				{
-					case 0: GameController.Heros_Gold++; break;
+					case 0: GameController.Heros_Gold += 10; break;
 					case 1: GameController.Heros_Energy = Mathf.Min(GameController.Heros_Energy + 40, GameController.Heros_Energy_nb); break;
 					case 2: GameController.Heros_Shield = Mathf.Min(GameController.Heros_Shield + 40, GameController.Heros_Shield_nb); break;
 					case 3: GameController.Heros_Lock = Mathf.Min(GameController.Heros_Lock + 40, GameController.Heros_Lock_nb); break;
