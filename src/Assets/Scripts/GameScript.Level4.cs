@@ -1,14 +1,16 @@
 using UnityEngine;
 
-// Level 4, the volcano: its waves and ground zones, the defense turrets (the table's item 4) the hero rides while
-// a wave comes at him, and the dragon (type 20) at the end.
+// Level 4 (level4script): the volcano. Its objects wake as the hero advances; in each ground zone the hero takes the
+// defence turret of the table (item 4) that stands there and rides it while the zone's enemies and a wave come at
+// him; the dragon (type 20) waits at the end.
 public static partial class GameScript
 {
-	static int[] Level4Waves = { 30, 0, 4, 0, 90, 1, 3, 1, 160, 6, 3, 1, 220, 2, 4, 0, 400, 0, 4, 0, 460, 1, 4, 1,
-		540, 2, 3, 1, 780, 6, 3, 1, 830, 0, 4, 0, 880, 1, 3, 1, 920, 2, 4, 0 };
-	static int[] Level4Zones = { 260, 360, 330, 1, -1, 18, 2, 8, 2, 19, 1, 600, 740, 720, 2, -1, 10, 2, 8, 2, 18, 1 };
+	static int[] Level4Waves = { 30, 0, 4, 0, 90, 1, 2, 1, 240, 6, 2, 1, 300, 2, 4, 0, 490, 0, 4, 0, 540, 1, 2, 1,
+		620, 2, 2, 1, 700, 6, 2, 1, 760, 0, 4, 0, 800, 1, 2, 1, 930, 2, 2, 0 };
+	static int[] Level4Zones = { 120, 210, 170, 1, -1, 18, 2, 8, 1, 19, 1, 370, 460, 420, 2, -1, 10, 1, 8, 2, 18, 1,
+		850, 940, 900, 3, -1, 19, 1, 18, 1, 10, 0 };
 	// the wave at each turret: a type hovering and its count, a type in attack runs and its count
-	static int[] Level4Tourelle = { 1, 4, 6, 3, 2, 4, 0, 4, 6, 3, 1, 4 };
+	static int[] Level4Tourelle = { 1, 2, 6, 1, 2, 2, 0, 1, 6, 2, 1, 1 };
 
 	static int RideTable, RideWave;
 
@@ -16,11 +18,12 @@ public static partial class GameScript
 	{
 		level4script.WakeUpStaticLevel();
 		Tourelle(4, Level4Tourelle);
-		PlayLevel(Level4Waves, Level4Zones, 20, 1600, GameController.MUSIC.MUSIC_level4);
+		PlayLevel(Level4Waves, Level4Zones, 20, 1000, GameController.MUSIC.MUSIC_level4);
 		MoveShots(GameController.IndexBoss1Missile, 4, GameController.DeltaTimeFloat, 30, false, 1.5f);
 	}
 
-	// a turret of the table coming up close ahead: the hero rides it while its wave is up, then goes on
+	// in a ground zone, the turret of the table coming up close ahead: the hero takes it (it fires at him no more)
+	// and rides it while its wave and the zone's enemies are up, then he goes on
 	static void Tourelle(int item, int[] waves)
 	{
 		HeroScript h = GameController.TheHeroScript;
@@ -31,15 +34,17 @@ public static partial class GameScript
 		}
 		if (h.OnTourelle)
 		{
-			if (NbPending == 0 && GameController.Global_Nb_Enemy == 0)
+			if (NbPending == 0 && GameController.Global_Nb_Enemy == 0 && GameController.Global_Nb_Enenmy_Ground == 0)
 				h.LeaveRide();
 			return;
 		}
 		int i = TableObjectAhead(item, RideTable, 300);
-		if (i < 0 || RideWave * 4 >= waves.Length || GameController.MustBeOnGround || BossIndex >= 0)
+		if (i < 0 || GameController.MustBeOnGround == false || RideWave * 4 >= waves.Length)
 			return;
 		RideTable = i;
-		h.MountTourelle(GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]]);
+		GameObject turret = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
+		turret.GetComponent<BigTourelleScript>().enabled = false;
+		h.MountTourelle(turret);
 		Queue((short)waves[RideWave * 4], waves[RideWave * 4 + 1], 1);
 		Queue((short)waves[RideWave * 4 + 2], waves[RideWave * 4 + 3], 0);
 		RideWave++;

@@ -245,7 +245,7 @@ public static partial class GameScript
 					break;
 				case 3:		// the boss, ahead, strafing
 					EnemyD[i] = Mathf.Lerp(EnemyD[i], 1600, Mathf.Clamp01(dt));
-					off = new Vector3(Mathf.Sin(t * 0.6f) * 300, Mathf.Sin(t * 1.1f) * 100 + 100, 0);
+					off = new Vector3(h.Offset.x + Mathf.Sin(t * 0.6f) * 300, Mathf.Sin(t * 1.1f) * 100 + 100, 0);
 					break;
 			}
 			if (gone)

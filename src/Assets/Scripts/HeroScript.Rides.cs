@@ -10,15 +10,17 @@ public partial class HeroScript
 	GameObject RideObject;
 	Vector3 RideTop;		// where the hero stands on the turret
 	float RideBlend;		// 0 on his way .. 1 up on the turret
+	Vector3 RideOffset;		// the turret's line in the way
 	Vector2 Aim;			// the turret's turn from the way: yaw, pitch
 
+	// the hero goes over to the turret's line in the way, so that the enemies come at him there
 	public void MountTourelle(GameObject turret)
 	{
-		RideObject = turret;
 		RideTop = turret.transform.position;
 		if (turret.collider != null)
 			RideTop.y = turret.collider.bounds.max.y;
 		RideTop.y += 60f;
+		RideOffset = new Vector3((Quaternion.Inverse(PMD.pathPlane.localToWorldRotation) * (turret.transform.position - PMD.pathPlane.planeCenter)).x, 0, 0);
 		Aim = Vector2.zero;
 		OnTourelle = true;
 	}
@@ -58,6 +60,7 @@ public partial class HeroScript
 		RideBlend = Mathf.MoveTowards(RideBlend, OnTourelle ? 1 : 0, dt * 2);
 		if (OnTourelle)
 		{
+			Offset = Vector3.MoveTowards(Offset, RideOffset, 700f * dt);
 			Aim.x = Mathf.Clamp(Aim.x + dir.x * 90f * dt, -70f, 70f);
 			Aim.y = Mathf.Clamp(Aim.y + dir.y * 60f * dt, -10f, 45f);
 			return Vector3.zero;
@@ -70,15 +73,16 @@ public partial class HeroScript
 		return dir;
 	}
 
-	// up on the turret, aiming; the machine under the hero's feet
+	// a jump up on the turret, and there aiming; the machine under the hero's feet lifts him
 	void PlaceRide(ref Vector3 pos)
 	{
 		if (RideBlend > 0)
-			pos = Vector3.Lerp(pos, RideTop, RideBlend);
+			pos = Vector3.Lerp(pos, RideTop, RideBlend) + new Vector3(0, Mathf.Sin(RideBlend * Mathf.PI) * 300f, 0);
 		if (OnTourelle)
 			CurrentOrientation = CurrentOrientation * Quaternion.Euler(-Aim.y, Aim.x, 0);
 		if (OnBuggy || OnSkate)
 		{
+			pos.y += 30f;
 			RideObject.transform.position = pos - CurrentOrientation * new Vector3(0, 25f, 0);
 			RideObject.transform.rotation = CurrentOrientation;
 		}

@@ -122,7 +122,7 @@ public partial class HeroScript : MonoBehaviour
 			{
 				Vector3 from = transform.position + CurrentOrientation * new Vector3(0, 0, 40);
 				Vector3 way = CurrentOrientation * Vector3.forward;
-				int aim = GameScript.NearestEnemy(from, way, 0.97f);
+				int aim = GameScript.NearestEnemy(from, way, OnTourelle ? 0.9f : 0.97f);		// the turret's gun turns further to its targets
 				if (aim >= 0)
 					way = (GameController.PoolEnemy[aim].transform.position - from).normalized;
 				GameScript.Shoot(b, from, way * (Speed.z + 3000f), 1.2f, -1);
