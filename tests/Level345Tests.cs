@@ -86,4 +86,95 @@ public class Level345Tests
 		Assert.Equal(100, GameController.J_Level);
 		Assert.Equal(0, Engine.ScriptErrors);
 	}
+
+	// a level entered straight, as the world tests do
+	static Scene LevelScene(string name, int level, bool fire)
+	{
+		Scene scene = StartTests.NewScene(name);
+		scene.Frame();
+		GameController.Init_Debut_Game(false);
+		GameController.J_Level = level;
+		scene.GoToPhase("PHASE_game");
+		if (fire)
+			scene.Input.Add((scene.FrameNumber + 2).ToString(), "down", "Return");
+		scene.Frame();
+		return scene;
+	}
+
+	static void Frames(Scene scene, int n)
+	{
+		scene.RunUntil(delegate { return false; }, n);
+	}
+
+	[Fact]
+	public void OnATurretTheHeroStaysUntilTheEnemiesAroundAreDownAndTheTurretFiresNoMore()
+	{
+		Scene scene = LevelScene("turret", 40, true);
+		HeroScript h = GameController.TheHeroScript;
+		Assert.True(scene.RunUntil(delegate { return h.OnTourelle; }, 1500));
+		Assert.True(GameController.MustBeOnGround);
+		BigTourelleScript ridden = null;
+		for (int i = 0; i < GameController.TotalStaticDynamic; i++)
+			if (GameController.CurrentStaticAndDynamic[i].itemId == 4)
+			{
+				BigTourelleScript t = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]].GetComponent<BigTourelleScript>();
+				if (t.enabled == false)
+					ridden = t;
+			}
+		Assert.NotNull(ridden);
+		int prog = GameController.Heros_Progression;
+		Assert.True(scene.RunUntil(delegate { return h.OnTourelle == false; }, 1500));
+		Assert.InRange(GameController.Heros_Progression, prog, prog + 5);
+		Assert.Equal(0, GameController.Global_Nb_Enemy + GameController.Global_Nb_Enenmy_Ground + GameController.Maximum_Nb_Enemy);
+		Assert.True(Vector3.Distance(h.transform.position, ridden.transform.position) < 400);
+		Frames(scene, 90);
+		Assert.True(GameController.Heros_Progression > prog + 5);
+		Assert.False(ridden.enabled);
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
+
+	[Fact]
+	public void TheBuggyBacksWithDownHeldAndAfterTwoSecondsTheHudTellsTheWrongWay()
+	{
+		Scene scene = LevelScene("buggy", 50, false);
+		GameController.SetGroundZone(0, 940, 920, 3);
+		Frames(scene, 120);
+		HeroScript h = GameController.TheHeroScript;
+		GameObject buggy = GameController.DynamicObject[GameController.IndexBuggy];
+		Assert.True(h.OnBuggy && h.OnSkate == false && buggy.active);
+		Assert.True(buggy.transform.position.y < h.transform.position.y);
+		scene.Input.Add((scene.FrameNumber + 1).ToString(), "down", "Down");
+		Frames(scene, 60);
+		int prog = GameController.Heros_Progression;
+		Assert.True(h.Speed.z < 0);
+		Assert.InRange(GameController.WrongWay_Cpt, 0.01f, 2f);
+		Frames(scene, 60);
+		Assert.True(GameController.WrongWay_Cpt > 2f);
+		Assert.True(GameController.Heros_Progression < prog);
+		scene.Input.Add((scene.FrameNumber + 1).ToString(), "up", "Down");
+		Frames(scene, 60);
+		Assert.True(h.Speed.z > 0);
+		Assert.Equal(0f, GameController.WrongWay_Cpt);
+		GameController.MustBeOnGround = false;		// the zone over: off the machine
+		scene.Frame();
+		Assert.False(h.OnBuggy || buggy.active);
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
+
+	[Fact]
+	public void TheDesertWindBlowsOnlyOverItsStretchesAndPushesTheHeroAside()
+	{
+		Scene scene = LevelScene("wind", 30, false);
+		HeroScript h = GameController.TheHeroScript;
+		scene.RunUntil(delegate { return GameController.Heros_Progression >= 50; }, 600);
+		Assert.False(GameController.VentFlag);
+		Assert.Equal(0f, GameController.VentSpeed);
+		Assert.True(scene.RunUntil(delegate { return GameController.VentSpeed > 0.5f; }, 900));
+		Assert.True(GameController.Heros_Progression >= 60);
+		float x = h.Offset.x;
+		Frames(scene, 20);
+		Assert.True(h.Offset.x > x + 20);
+		Assert.Contains("sound SOUND_wind", scene.Output.ToString());
+		Assert.Equal(0, Engine.ScriptErrors);
+	}
 }
