@@ -54,7 +54,7 @@ public partial class HeroScript
 		return speed;
 	}
 
-	// the stick aims the turret; on the machine it only steers
+	// the stick aims the turret; on the machine, going back is counted
 	Vector3 RideSteer(Vector3 dir, float dt)
 	{
 		RideBlend = Mathf.MoveTowards(RideBlend, OnTourelle ? 1 : 0, dt * 2);
@@ -66,10 +66,7 @@ public partial class HeroScript
 			return Vector3.zero;
 		}
 		if (OnBuggy || OnSkate)
-		{
-			dir.y = 0;
 			GameController.WrongWay_Cpt = Speed.z < 0 ? GameController.WrongWay_Cpt + dt : 0;
-		}
 		return dir;
 	}
 
