@@ -87,7 +87,7 @@ public class Level02Tests
 		Assert.True(scene.RunUntil(delegate { return GameController.Heros_Progression >= 420; }, 300));
 		Assert.True(RenderSettings.fogEndDistance > 40000);
 		Assert.True(scene.RunUntil(delegate { return GameController.BossSpr == 330; }, 3000));
-		Assert.Equal(1000, GameController.BossEnergieMax);
+		Assert.Equal(800, GameController.BossEnergieMax);
 		Assert.True(scene.RunUntilPhase("PHASE_statrank", 2000));
 		string log = scene.Output.ToString();
 		Assert.Contains("music MusicLevel2", log);

@@ -31,6 +31,6 @@ public static partial class GameScript
 			SnowDelay = Random.Range(2f, 4f);
 			GameController.InsertSnowBall();
 		}
-		PlayLevel(Level2Waves, Level2Zones, 12, 1000, GameController.MUSIC.MUSIC_level2);
+		PlayLevel(Level2Waves, Level2Zones, 12, 800, GameController.MUSIC.MUSIC_level2);
 	}
 }

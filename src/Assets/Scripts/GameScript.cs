@@ -268,9 +268,9 @@ public static partial class GameScript
 	static void EnemyShoot(int i, Vector3 pos, Vector3 hero, HeroScript h)
 	{
 		bool boss = EnemyPattern[i] == 3;
-		EnemyFire[i] = boss ? 1.5f : Random.Range(2f, 4f);
+		EnemyFire[i] = boss ? 2f : Random.Range(2f, 4f);
 		GameObject m = null;
-		if (boss && (int)(EnemyTime[i] / 1.5f) % 4 == 3)
+		if (boss && (int)(EnemyTime[i] / 2f) % 4 == 3)
 			m = GameController.GetMissileBoss1FromPool();
 		else if (GameController.PoolEnemyType[i] == 3)
 			m = GameController.GetMissileEnemyFromPool();
