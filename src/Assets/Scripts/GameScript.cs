@@ -387,7 +387,7 @@ public static partial class GameScript
 				hit = HitTargets(a, b, force, s, homing > 0);
 			else
 			{
-				hit = SegmentDistance(a, b, hero) < 45;
+				hit = LevelStep != 2 && SegmentDistance(a, b, hero) < 45;		// the level won, the hero is out of reach
 				if (hit)
 					GameController.TheHeroScript.Hit(new ColInfo(force, b, s, homing > 0));
 			}

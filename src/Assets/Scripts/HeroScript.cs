@@ -31,8 +31,12 @@ public partial class HeroScript : MonoBehaviour
 	Vector3 Bank;
 	MovementPathData PMD;
 
+	// each level starts with the robot repaired: its bars (as long as the shop made them) full
 	public void local_init_debut_level(int level)
 	{
+		GameController.Heros_Energy = GameController.Heros_Energy_nb;
+		GameController.Heros_Shield = GameController.Heros_Shield_nb;
+		GameController.Heros_Lock = GameController.Heros_Lock_nb;
 		Etat = StateRobot.ETAT_ROBOT_FLY;
 		OnGround = OnTourelle = OnBuggy = OnBike = OnSkate = false;
 		Distance = Percent_Progression = GroundBlend = PlasmaGun = Invulnerable = 0;
