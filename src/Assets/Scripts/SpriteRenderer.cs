@@ -306,19 +306,17 @@ public class SpriteRenderer : MonoBehaviour
 		for (int i = 0; i < Lists.Length; i++)
 		{
 			System.Collections.Generic.List<Quad> list = Lists[i];
-			while (list.Count > 0)
+			System.Collections.Generic.List<Texture2D> textures = new System.Collections.Generic.List<Texture2D>();
+			for (int n = 0; n < list.Count; n++)
+				if (!textures.Contains(list[n].tex))
+					textures.Add(list[n].tex);
+			// one mesh per texture of the list
+			foreach (Texture2D tex in textures)
 			{
-				// one mesh per texture of the list
-				Texture2D tex = list[0].tex;
 				System.Collections.Generic.List<Quad> batch = new System.Collections.Generic.List<Quad>();
-				for (int n = list.Count - 1; n >= 0; n--)
-				{
+				for (int n = 0; n < list.Count; n++)
 					if (list[n].tex == tex)
-					{
-						batch.Insert(0, list[n]);
-						list.RemoveAt(n);
-					}
-				}
+						batch.Add(list[n]);
 				Mesh mesh = Meshes[i, CurrentBuffer];
 				Vector3[] v = new Vector3[batch.Count * 4];
 				Vector2[] uv = new Vector2[batch.Count * 4];
@@ -345,13 +343,10 @@ public class SpriteRenderer : MonoBehaviour
 				mesh.colors = c;
 				mesh.triangles = t;
 				Graphics.DrawMesh(mesh, Matrix4x4.identity, MaterialFor(i, tex), gameObject.layer, cam);
-				if (!Params[i].autoResetList)
-					KeptAfterDraw(i, batch);
 			}
-			if (!Params[i].autoResetList)
-				list.AddRange(Kept[i]);
+			if (Params[i].autoResetList)
+				list.Clear();
 		}
-		Kept = null;
 	}
 
 	// one material per texture of a list
@@ -367,16 +362,5 @@ public class SpriteRenderer : MonoBehaviour
 			TexturedMaterials[i][tex] = m;
 		}
 		return m;
-	}
-
-	private System.Collections.Generic.List<Quad>[] Kept;
-
-	void KeptAfterDraw(int i, System.Collections.Generic.List<Quad> batch)
-	{
-		if (Kept == null)
-			Kept = new System.Collections.Generic.List<Quad>[Lists.Length];
-		if (Kept[i] == null)
-			Kept[i] = new System.Collections.Generic.List<Quad>();
-		Kept[i].AddRange(batch);
 	}
 }
