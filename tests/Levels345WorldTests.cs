@@ -4,20 +4,6 @@ using Xunit;
 
 public class Levels345WorldTests
 {
-	// a ground level in the game, with its hero and camera held where a test puts them
-	static Scene Level(string name, int level)
-	{
-		Scene scene = StartTests.NewScene(name);
-		scene.Frame();
-		GameController.Init_Debut_Game(false);
-		GameController.J_Level = level;
-		scene.GoToPhase("PHASE_game");
-		scene.Frame();
-		GameController.TheHeroScript.enabled = false;
-		GameController.TheCameraScript.enabled = false;
-		return scene;
-	}
-
 	static void WakeUpTo(int level, int progression)
 	{
 		GameController.Heros_Progression = progression;
@@ -32,7 +18,7 @@ public class Levels345WorldTests
 	[InlineData(50)]
 	public void EachLevelsObjectsWakeAlongItsPathAndItsWorldRuns(int level)
 	{
-		Scene scene = Level("world345-" + level, level);
+		Scene scene = WorldTests.Level("world345-" + level, level);
 		for (int p = 0; p <= 1000; p += 100)
 		{
 			WakeUpTo(level, p);
@@ -53,7 +39,7 @@ public class Levels345WorldTests
 	[Fact]
 	public void ADefenceTurretFiresAheadOfTheMovingHero()
 	{
-		Scene scene = Level("world345-turret", 40);
+		Scene scene = WorldTests.Level("world345-turret", 40);
 		WakeUpTo(40, 120);
 		GameObject turret = null;
 		for (int i = 0; i < GameController.TotalStaticDynamic && turret == null; i++)

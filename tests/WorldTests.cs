@@ -12,17 +12,23 @@ public class HeroProbe : MonoBehaviour
 
 public class WorldTests
 {
-	// level 1 in the game, with its hero and camera held where a test puts them
-	static Scene Level1(string name)
+	// a level in the game, with its hero and camera held where a test puts them
+	public static Scene Level(string name, int level)
 	{
 		Scene scene = StartTests.NewScene(name);
 		scene.Frame();
 		GameController.Init_Debut_Game(false);
+		GameController.J_Level = level;
 		scene.GoToPhase("PHASE_game");
 		scene.Frame();
-		if (GameController.TheHeroScript)
-			GameController.TheHeroScript.enabled = false;
+		GameController.TheHeroScript.enabled = false;
 		GameController.TheCameraScript.enabled = false;
+		return scene;
+	}
+
+	static Scene Level1(string name)
+	{
+		Scene scene = Level(name, 10);
 		GameController.TheHeros.AddComponent<BoxCollider>().size = new Vector3(50, 50, 50);
 		GameController.TheHeros.AddComponent<HeroProbe>();
 		return scene;
