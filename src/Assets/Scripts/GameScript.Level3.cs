@@ -20,6 +20,5 @@ public static partial class GameScript
 				GameController.VentFlag = true;
 		GameController.TheHeroScript.Offset.x += GameController.VentSpeed * 120f * GameController.DeltaTimeFloat;
 		PlayLevel(Level3Waves, Level3Zones, 26, 1200, GameController.MUSIC.MUSIC_level3);
-		MoveShots(GameController.IndexBoss1Missile, 4, GameController.DeltaTimeFloat, 30, false, 1.5f);
 	}
 }

@@ -19,7 +19,6 @@ public static partial class GameScript
 		level4script.WakeUpStaticLevel();
 		Tourelle(4, Level4Tourelle);
 		PlayLevel(Level4Waves, Level4Zones, 20, 1000, GameController.MUSIC.MUSIC_level4);
-		MoveShots(GameController.IndexBoss1Missile, 4, GameController.DeltaTimeFloat, 30, false, 1.5f);
 	}
 
 	// in a ground zone, the turret of the table coming up close ahead: the hero takes it (it fires at him no more)

@@ -17,7 +17,6 @@ public static partial class GameScript
 		level5script.WakeUpStaticLevel();
 		Tourelle(11, Level5Tourelle);
 		PlayLevel(Level5Waves, Level5Zones, 27, 1000, GameController.MUSIC.MUSIC_level5);
-		MoveShots(GameController.IndexBoss1Missile, 4, GameController.DeltaTimeFloat, 30, false, 1.5f);
 		if (GameController.MustBeOnGround && GameController.GroundNumero == 3)
 		{
 			if (h.OnSkate == false && TableObjectAhead(37, -1, 100) >= 0)

@@ -115,7 +115,7 @@ public static partial class GameScript
 		MoveShots(GameController.IndexMissile, 16, dt, 60, true, 4);
 		MoveShots(GameController.IndexRedBullet, 32, dt, 8, false, 0);
 		MoveShots(GameController.IndexMissileEnnemy, 16, dt, 20, false, 1.5f);
-		if (boss == 17)
+		if (boss >= 0 && GameController.IndexBoss1Missile != GameController.IndexMissileEnnemy)	// the boss's own missiles, where its level pools them
 			MoveShots(GameController.IndexBoss1Missile, 4, dt, 30, false, 1.5f);
 		MoveBonus(GameController.IndexBonusGOLD, 64, dt, 0);
 		MoveBonus(GameController.IndexBonusLIFE, 64, dt, 1);
