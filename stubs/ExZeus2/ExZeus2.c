@@ -3,7 +3,8 @@
  *
  * The game's Android build loads a native library "ExZeus2" (see
  * Assets/Android_Plugin/DownLoadOBB/script/NativeCalls.cs); it is absent, so
- * this file provides its eight exports (contract: notes/NATIVE_API.md):
+ * this file provides its eight exports (contract: the declarations in
+ * NativeCalls.cs and the byte layout comment in src/Assets/Scripts/NetScript.cs):
  *   - level paths (InitHeroEnergy), generated from the level id by a formula;
  *   - the robot-energy block (SetEnergyData / GetEnergyData), kept in memory;
  *   - a plain local high-score server (SetNetworkTask, SetNetworkParams,
@@ -12,13 +13,14 @@
  *     when the player runs offline. The real high-score server is not rebuilt.
  *   - obbDownloadTask: nothing to download.
  *
- * Plain C99, libc only (no libm: sine, atan2 and sqrt are computed here).
+ * Plain C99, libc and libm.
  * All multi-byte values are written little-endian through memcpy.
  */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <stdint.h>
+#include <math.h>
 
 #define PI 3.14159265358979323846
 
@@ -42,54 +44,6 @@ static void put_f32(unsigned char *p, double d)
     uint32_t u;
     memcpy(&u, &f, 4);
     put_u32(p, u);
-}
-
-/* ---------- small math without libm ---------- */
-
-/* sine: reduce to [-pi, pi], fold to [-pi/2, pi/2], Taylor series to x^11. */
-static double my_sin(double x)
-{
-    double n = x / (2.0 * PI);
-    long k = (long)(n >= 0.0 ? n + 0.5 : n - 0.5);
-    x -= (double)k * 2.0 * PI;
-    if (x > PI / 2) x = PI - x;
-    else if (x < -PI / 2) x = -PI - x;
-    double x2 = x * x;
-    return x * (1 - x2 / 6 * (1 - x2 / 20 * (1 - x2 / 42 * (1 - x2 / 72 * (1 - x2 / 110)))));
-}
-
-static double my_cos(double x) { return my_sin(x + PI / 2); }
-
-/* atan for |z| <= 1: reduce around tan(pi/8), then a short odd series. */
-static double atan_unit(double z)
-{
-    const double t8 = 0.41421356237309503; /* tan(pi/8) */
-    double off = 0.0;
-    if (z > t8) { z = (z - t8) / (1.0 + z * t8); off = PI / 8; }
-    else if (z < -t8) { z = (z + t8) / (1.0 - z * t8); off = -PI / 8; }
-    double z2 = z * z; /* |z| <= tan(pi/16) ~ 0.199 here */
-    return off + z * (1 - z2 * (1.0 / 3 - z2 * (1.0 / 5 - z2 * (1.0 / 7 - z2 * (1.0 / 9 - z2 / 11)))));
-}
-
-static double my_atan2(double y, double x)
-{
-    double ay = y < 0 ? -y : y, ax = x < 0 ? -x : x, a;
-    if (ax == 0.0 && ay == 0.0) return 0.0;
-    a = ay <= ax ? atan_unit(ay / ax) : PI / 2 - atan_unit(ax / ay);
-    if (x < 0) a = PI - a;
-    return y < 0 ? -a : a;
-}
-
-static double my_sqrt(double v)
-{
-    if (v <= 0.0) return 0.0;
-    double r = v > 1.0 ? v : 1.0;
-    for (int i = 0; i < 60; i++) {
-        double n = 0.5 * (r + v / r);
-        if (n >= r) break;
-        r = n;
-    }
-    return r;
 }
 
 #define DEG(rad) ((rad) * (180.0 / PI))
@@ -126,22 +80,22 @@ int InitHeroEnergy(int id, unsigned char *p)
     put_u32(p, (uint32_t)n);
     for (int i = 0; i < n; i++) {
         double t = (double)i / (n - 1);
-        double x = a1 * my_sin(PI * b * t) + a2 * my_sin(PI * c * t);
-        double dx = a1 * PI * b * my_cos(PI * b * t) + a2 * PI * c * my_cos(PI * c * t);
+        double x = a1 * sin(PI * b * t) + a2 * sin(PI * c * t);
+        double dx = a1 * PI * b * cos(PI * b * t) + a2 * PI * c * cos(PI * c * t);
         double y, dy, dz = L;
         if (k == 0) {
-            y = ay * my_sin(PI * m * t);
-            dy = ay * PI * m * my_cos(PI * m * t);
+            y = ay * sin(PI * m * t);
+            dy = ay * PI * m * cos(PI * m * t);
         } else {
-            double s = my_sin(PI * h * t);
+            double s = sin(PI * h * t);
             y = 300.0 + hh * s * s;
-            dy = hh * PI * h * my_sin(2.0 * PI * h * t); /* d/dt sin^2 = pi*h*sin(2*pi*h*t) */
+            dy = hh * PI * h * sin(2.0 * PI * h * t); /* d/dt sin^2 = pi*h*sin(2*pi*h*t) */
         }
         double rec[8] = {
             x, y, t * L,
             700.0 + 40.0 * k, 300.0 + 20.0 * k,
-            DEG(my_atan2(dx, dz)),
-            -DEG(my_atan2(dy, my_sqrt(dx * dx + dz * dz))),
+            DEG(atan2(dx, dz)),
+            -DEG(atan2(dy, sqrt(dx * dx + dz * dz))),
             0.0
         };
         for (int j = 0; j < 8; j++)
