@@ -20,11 +20,6 @@ public class BetweenLevelsTests
 		scene.GoToPhase("PHASE_statrank");
 	}
 
-	static void Key(Scene scene, int inFrames, string key)
-	{
-		scene.Input.Add((scene.FrameNumber + inFrames).ToString(), "key", key);
-	}
-
 	[Fact]
 	public void StatsThenShopBuysAndRefusesThenSavedGameContinuesAtTheNextLevel()
 	{
@@ -34,14 +29,14 @@ public class BetweenLevelsTests
 		scene.Frame();
 		Assert.Equal(1000 + 600, GameController.Heros_Score);		// 60 s left, 10 points each
 		Assert.Equal(80, StatRankScript.Percent[0]);
-		Key(scene, 30, "Return");		// the counters shown at once
-		Key(scene, 60, "Return");		// next
+		StartTests.At(scene, 30, "key", "Return");		// the counters shown at once
+		StartTests.At(scene, 60, "key", "Return");		// next
 		Assert.True(scene.RunUntilPhase("PHASE_shop", 200));
 		Assert.Equal(0, GameController.J_Level);		// level 1 leads to the interlude 0A
 
-		Key(scene, 40, "Return");		// defense, 300 of the 350
-		Key(scene, 50, "Return");		// again: 50 left, refused
-		Key(scene, 60, "Escape");
+		StartTests.At(scene, 40, "key", "Return");		// defense, 300 of the 350
+		StartTests.At(scene, 50, "key", "Return");		// again: 50 left, refused
+		StartTests.At(scene, 60, "key", "Escape");
 		Assert.True(scene.RunUntilPhase("PHASE_show_level", 200));
 		string log = scene.Output.ToString();
 		Assert.Contains("music MusicStat", log);
@@ -57,7 +52,7 @@ public class BetweenLevelsTests
 		scene = new Scene(scene.SaveFolder, 1, false, new StringWriter());
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		Key(scene, 60, "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		Assert.True(scene.RunUntil(delegate { return scene.Phase != "PHASE_title"; }, 300));
 		Assert.Equal(0, GameController.J_Level);
 		Assert.Equal(50, GameController.Heros_Gold);
@@ -91,13 +86,13 @@ public class BetweenLevelsTests
 		Scene scene = StartTests.NewScene("epilogue");
 		EndOfLevel(scene, 50, 0);
 		GameController.Heros_Skin_Weapon = 2;
-		Key(scene, 30, "Return");
-		Key(scene, 60, "Return");
+		StartTests.At(scene, 30, "key", "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_epilogue", 200));
 		Assert.Equal(100, GameController.J_Level);
 		Assert.Equal(2, GameController.DataOption.ColdStart_Heros_Skin_Weapon);	// the upgrades kept for the next new game
 		for (int i = 1; i <= 3; i++)
-			Key(scene, 100 * i, "Return");		// three pages
+			StartTests.At(scene, 100 * i, "key", "Return");		// three pages
 		Assert.True(scene.RunUntilPhase("PHASE_name", 500));
 		string log = scene.Output.ToString();
 		Assert.DoesNotContain("PHASE_shop", log);

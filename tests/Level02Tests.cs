@@ -4,18 +4,6 @@ using Xunit;
 
 public class Level02Tests
 {
-	// a game started at that level (as a saved game continues), fire held
-	static Scene Start(string name, int level)
-	{
-		Scene scene = StartTests.NewScene(name);
-		scene.Frame();
-		GameController.Init_Debut_Game(false);
-		GameController.J_Level = level;
-		scene.Input.Add("2", "down", "Return");
-		scene.GoToPhase("PHASE_game");
-		return scene;
-	}
-
 	static GameObject Active(int start, int nb)
 	{
 		for (int k = start; k < start + nb; k++)
@@ -27,7 +15,7 @@ public class Level02Tests
 	[Fact]
 	public void InterludeFliesTheSpacePathPastTheCruiserShootingWavesAndAsteroidsToTheStats()
 	{
-		Scene scene = Start("space", 0);
+		Scene scene = StartTests.LevelScene("space", 0, true);
 		scene.RunUntil(delegate { return GameController.Heros_Progression >= 20; }, 200);
 		Assert.True(GameController.Heros_Mode_ShootThemUp);
 		Assert.Equal(1, GameController.TheCameraScript.CameraMode);
@@ -57,7 +45,7 @@ public class Level02Tests
 	[Fact]
 	public void EachInterludeSendsTheTypesOfItsOwnPool()
 	{
-		Scene scene = Start("space-0D", 3);
+		Scene scene = StartTests.LevelScene("space-0D", 3, true);
 		bool[] seen = new bool[64];
 		scene.RunUntil(delegate
 		{
@@ -73,7 +61,7 @@ public class Level02Tests
 	[Fact]
 	public void LevelTwoPlaysThroughMinesGroundZonesSnowballsAndItsFogToTheBossAndTheStats()
 	{
-		Scene scene = Start("level2", 20);
+		Scene scene = StartTests.LevelScene("level2", 20, true);
 		Assert.True(scene.RunUntil(delegate { return Active(GameController.IndexMine, 16) != null; }, 300));
 		Assert.True(RenderSettings.fog);
 		Assert.True(scene.RunUntil(delegate { return GameController.MustBeOnGround; }, 1000));

@@ -10,12 +10,12 @@ public class Level1Tests
 		Scene scene = StartTests.NewScene(name);
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		scene.Input.Add((scene.FrameNumber + 80).ToString(), "key", "Return");
+		StartTests.At(scene, 80, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
-		scene.Input.Add((scene.FrameNumber + 20).ToString(), "key", "Right");
-		scene.Input.Add((scene.FrameNumber + 40).ToString(), "key", "Return");
+		StartTests.At(scene, 20, "key", "Right");
+		StartTests.At(scene, 40, "key", "Return");
 		if (fire)
-			scene.Input.Add((scene.FrameNumber + 120).ToString(), "down", "Return");
+			StartTests.At(scene, 120, "down", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_game", 200));
 		Assert.Equal(10, GameController.J_Level);
 		return scene;
@@ -118,7 +118,7 @@ public class Level1Tests
 	{
 		Scene scene = NewGame("pause", false);
 		scene.RunUntil(delegate { return false; }, 30);
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "key", "Escape");
+		StartTests.At(scene, 1, "key", "Escape");
 		scene.RunUntil(delegate { return false; }, 10);
 		Assert.Equal(1, PauseScript.PauseStatus);
 		Assert.False(GameController.AudioSourceMusic.isPlaying);
@@ -127,16 +127,16 @@ public class Level1Tests
 		scene.RunUntil(delegate { return false; }, 60);
 		Assert.Equal(progression, GameController.Heros_Progression);
 		Assert.Equal(time, GameController.Heros_TimeLeft);
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "key", "Escape");
+		StartTests.At(scene, 1, "key", "Escape");
 		scene.RunUntil(delegate { return false; }, 10);
 		Assert.Equal(0, PauseScript.PauseStatus);
 		Assert.True(GameController.AudioSourceMusic.isPlaying);
 		scene.RunUntil(delegate { return false; }, 20);
 		Assert.True(GameController.Heros_Progression > progression);
 		// the pause key, then "yes" to quitting: back to the title through the rate screen
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "key", "P");
-		scene.Input.Add((scene.FrameNumber + 10).ToString(), "key", "Left");
-		scene.Input.Add((scene.FrameNumber + 20).ToString(), "key", "Return");
+		StartTests.At(scene, 1, "key", "P");
+		StartTests.At(scene, 10, "key", "Left");
+		StartTests.At(scene, 20, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_rate", 200));
 		Assert.Null(GameController.TheHeros);
 		Assert.False(PauseScript.CanPause);

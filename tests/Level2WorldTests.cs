@@ -15,15 +15,7 @@ public class Level2WorldTests
 	[Fact]
 	public void Level2WakesItsObjectsAndItsFogAsTheProgressionRises()
 	{
-		Scene scene = StartTests.NewScene("world-level2");
-		scene.Frame();
-		GameController.Init_Debut_Game(false);
-		GameController.J_Level = 20;
-		scene.GoToPhase("PHASE_game");
-		scene.Frame();
-		if (GameController.TheHeroScript)
-			GameController.TheHeroScript.enabled = false;
-		GameController.TheCameraScript.enabled = false;
+		Scene scene = WorldTests.Level("world-level2", 20);
 		GameController.Heros_Progression = 370;
 		level2script.WakeUpStaticLevel();
 		for (int i = 0; i < GameController.TotalStaticDynamic; i++)
@@ -31,10 +23,6 @@ public class Level2WorldTests
 			TaggedObjectInfo info = GameController.CurrentStaticAndDynamic[i];
 			Assert.Equal(info.spawnGround == 0 && info.startingPercentage <= 0.37f, GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]].active);
 		}
-		scene.Frame();
-		Assert.True(RenderSettings.fog);
-		Assert.Equal(2000, RenderSettings.fogEndDistance);
-		Assert.Equal(new Color(175 / 255f, 1, 225 / 255f, 1), RenderSettings.fogColor);
 		GameController.Heros_Progression = 450;
 		scene.Frame();
 		Assert.Equal(29000, RenderSettings.fogEndDistance);

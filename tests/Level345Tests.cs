@@ -20,11 +20,11 @@ public class Level345Tests
 		scene = new Scene(scene.SaveFolder, 1, false, new StringWriter());
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		scene.Input.Add((scene.FrameNumber + 60).ToString(), "key", "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
-		scene.Input.Add((scene.FrameNumber + 20).ToString(), "key", "Right");
-		scene.Input.Add((scene.FrameNumber + 40).ToString(), "key", "Return");
-		scene.Input.Add((scene.FrameNumber + 120).ToString(), "down", "Return");
+		StartTests.At(scene, 20, "key", "Right");
+		StartTests.At(scene, 40, "key", "Return");
+		StartTests.At(scene, 120, "down", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_game", 200));
 		Assert.Equal(level, GameController.J_Level);
 		return scene;
@@ -79,26 +79,12 @@ public class Level345Tests
 		Assert.Contains("voice SOUND_mission_complete", log);
 		Assert.True(Boss && Tourelle && Buggy && Skate);
 		Assert.True(GameController.Heros_Energy > 0);
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "up", "Return");
-		scene.Input.Add((scene.FrameNumber + 30).ToString(), "key", "Return");
-		scene.Input.Add((scene.FrameNumber + 60).ToString(), "key", "Return");
+		StartTests.At(scene, 1, "up", "Return");
+		StartTests.At(scene, 30, "key", "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_epilogue", 300));
 		Assert.Equal(100, GameController.J_Level);
 		Assert.Equal(0, Engine.ScriptErrors);
-	}
-
-	// a level entered straight, as the world tests do
-	static Scene LevelScene(string name, int level, bool fire)
-	{
-		Scene scene = StartTests.NewScene(name);
-		scene.Frame();
-		GameController.Init_Debut_Game(false);
-		GameController.J_Level = level;
-		scene.GoToPhase("PHASE_game");
-		if (fire)
-			scene.Input.Add((scene.FrameNumber + 2).ToString(), "down", "Return");
-		scene.Frame();
-		return scene;
 	}
 
 	static void Frames(Scene scene, int n)
@@ -109,7 +95,7 @@ public class Level345Tests
 	[Fact]
 	public void OnATurretTheHeroStaysUntilTheEnemiesAroundAreDownAndTheTurretFiresNoMore()
 	{
-		Scene scene = LevelScene("turret", 40, true);
+		Scene scene = StartTests.LevelScene("turret", 40, true);
 		HeroScript h = GameController.TheHeroScript;
 		Assert.True(scene.RunUntil(delegate { return h.OnTourelle; }, 1500));
 		Assert.True(GameController.MustBeOnGround);
@@ -136,14 +122,14 @@ public class Level345Tests
 	[Fact]
 	public void TheBuggyBacksWithDownHeldAndAfterTwoSecondsTheHudTellsTheWrongWay()
 	{
-		Scene scene = LevelScene("buggy", 50, false);
+		Scene scene = StartTests.LevelScene("buggy", 50, false);
 		GameController.SetGroundZone(0, 940, 920, 3);
 		Frames(scene, 120);
 		HeroScript h = GameController.TheHeroScript;
 		GameObject buggy = GameController.DynamicObject[GameController.IndexBuggy];
 		Assert.True(h.OnBuggy && h.OnSkate == false && buggy.active);
 		Assert.True(buggy.transform.position.y < h.transform.position.y);
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "down", "Down");
+		StartTests.At(scene, 1, "down", "Down");
 		Frames(scene, 60);
 		int prog = GameController.Heros_Progression;
 		Assert.True(h.Speed.z < 0);
@@ -151,7 +137,7 @@ public class Level345Tests
 		Frames(scene, 60);
 		Assert.True(GameController.WrongWay_Cpt > 2f);
 		Assert.True(GameController.Heros_Progression < prog);
-		scene.Input.Add((scene.FrameNumber + 1).ToString(), "up", "Down");
+		StartTests.At(scene, 1, "up", "Down");
 		Frames(scene, 60);
 		Assert.True(h.Speed.z > 0);
 		Assert.Equal(0f, GameController.WrongWay_Cpt);
@@ -164,7 +150,7 @@ public class Level345Tests
 	[Fact]
 	public void TheDesertWindBlowsOnlyOverItsStretchesAndPushesTheHeroAside()
 	{
-		Scene scene = LevelScene("wind", 30, false);
+		Scene scene = StartTests.LevelScene("wind", 30, false);
 		HeroScript h = GameController.TheHeroScript;
 		scene.RunUntil(delegate { return GameController.Heros_Progression >= 50; }, 600);
 		Assert.False(GameController.VentFlag);

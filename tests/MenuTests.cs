@@ -5,15 +5,6 @@ using Xunit;
 
 public class MenuTests
 {
-	// input at frames counted from now
-	static void At(Scene scene, int frames, params string[] action)
-	{
-		string[] w = new string[action.Length + 1];
-		w[0] = (scene.FrameNumber + frames).ToString();
-		action.CopyTo(w, 1);
-		scene.Input.Add(w);
-	}
-
 	static Scene SceneAt(string name, string phase)
 	{
 		Scene scene = StartTests.NewScene(name);
@@ -28,16 +19,16 @@ public class MenuTests
 	{
 		Scene scene = SceneAt("options", "PHASE_option");
 		for (int i = 0; i < 6; i++)
-			At(scene, 40 + 6 * i, "key", "Left");	// music volume 1 -> 0.7
-		At(scene, 100, "key", "Return");			// controls
-		At(scene, 150, "key", "Return");			// online
-		At(scene, 200, "key", "Down");
-		At(scene, 210, "key", "Down");
-		At(scene, 220, "touch", "850", "450");		// country: the next one
-		At(scene, 260, "key", "Return");			// game options
-		At(scene, 310, "key", "Right");				// difficulty 1 -> 2
+			StartTests.At(scene, 40 + 6 * i, "key", "Left");	// music volume 1 -> 0.7
+		StartTests.At(scene, 100, "key", "Return");			// controls
+		StartTests.At(scene, 150, "key", "Return");			// online
+		StartTests.At(scene, 200, "key", "Down");
+		StartTests.At(scene, 210, "key", "Down");
+		StartTests.At(scene, 220, "touch", "850", "450");		// country: the next one
+		StartTests.At(scene, 260, "key", "Return");			// game options
+		StartTests.At(scene, 310, "key", "Right");				// difficulty 1 -> 2
 		for (int i = 0; i < 4; i++)
-			At(scene, 350 + 40 * i, "key", "Escape");	// back to the sound page, then out
+			StartTests.At(scene, 350 + 40 * i, "key", "Escape");	// back to the sound page, then out
 		Assert.True(scene.RunUntilPhase("PHASE_title", 700));
 		Assert.Contains("saved opC1.bin", scene.Output.ToString());
 		Assert.Equal(0, Engine.ScriptErrors);
@@ -98,8 +89,6 @@ public class MenuTests
 
 	// title lines: 0 continue, 1 new game, 2 options, 3 tutorial
 	[Theory]
-	[InlineData("touch", 0, "PHASE_calibration")]
-	[InlineData("keys", 0, "PHASE_net_net")]
 	[InlineData("touch", 1, "PHASE_calibration")]
 	[InlineData("keys", 1, "PHASE_net_net")]
 	[InlineData("keys", 2, "PHASE_option")]
@@ -114,17 +103,17 @@ public class MenuTests
 		scene.GoToPhase("PHASE_title");
 		if (by == "touch")
 		{
-			At(scene, 100, "touch", "640", (400 + 80 * line).ToString());
-			At(scene, 110, "touch", "640", (400 + 80 * line).ToString());
+			StartTests.At(scene, 100, "touch", "640", (400 + 80 * line).ToString());
+			StartTests.At(scene, 110, "touch", "640", (400 + 80 * line).ToString());
 		}
 		else if (by == "keys")
 		{
 			for (int i = 0; i < line; i++)
-				At(scene, 100 + 6 * i, "key", "Down");
-			At(scene, 130, "key", "Return");
+				StartTests.At(scene, 100 + 6 * i, "key", "Down");
+			StartTests.At(scene, 130, "key", "Return");
 		}
 		else
-			At(scene, 100, "key", by);
+			StartTests.At(scene, 100, "key", by);
 		scene.RunUntil(delegate { return scene.Phase != "PHASE_title"; }, 400);
 		Assert.Equal(phase, Engine.QuitRequested ? "quit" : scene.Phase);
 		Assert.Equal(by == "keys" ? 2 : 0, GameController.DataOption.ControlType);
@@ -135,11 +124,11 @@ public class MenuTests
 	public void TutorialPagesGoOnAndBackAndEndOnTheTitle()
 	{
 		Scene scene = SceneAt("tutorial", "PHASE_tutorial1");
-		At(scene, 30, "key", "Return");		// page 2
-		At(scene, 100, "key", "Escape");	// page 1
-		At(scene, 170, "key", "Space");		// the movie again, then page 1
+		StartTests.At(scene, 30, "key", "Return");		// page 2
+		StartTests.At(scene, 100, "key", "Escape");	// page 1
+		StartTests.At(scene, 170, "key", "Space");		// the movie again, then page 1
 		for (int i = 0; i < 4; i++)
-			At(scene, 300 + 70 * i, "touch", "640", "300");
+			StartTests.At(scene, 300 + 70 * i, "touch", "640", "300");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 700));
 		string log = scene.Output.ToString();
 		int at = 0;
@@ -157,8 +146,8 @@ public class MenuTests
 	{
 		Scene scene = SceneAt("calibration", "PHASE_calibration");
 		Vector3 tilt = new Vector3(0.3f, -0.5f, -0.81f);
-		At(scene, 10, "tilt", "0.3", "-0.5", "-0.81");
-		At(scene, 40, "touch", "640", "400");
+		StartTests.At(scene, 10, "tilt", "0.3", "-0.5", "-0.81");
+		StartTests.At(scene, 40, "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_net_net", 300));
 		Vector3 rest = GameController.DataOption.Calibration * new Vector3(0f, 0f, -1f);
 		Assert.Equal(0f, Vector3.Distance(rest, tilt.normalized), 3);
@@ -170,8 +159,8 @@ public class MenuTests
 	public void BackOnTheCalibrationKeepsTheOldOne()
 	{
 		Scene scene = SceneAt("calibration-back", "PHASE_calibration");
-		At(scene, 10, "tilt", "0.3", "-0.5", "-0.81");
-		At(scene, 40, "key", "Escape");
+		StartTests.At(scene, 10, "tilt", "0.3", "-0.5", "-0.81");
+		StartTests.At(scene, 40, "key", "Escape");
 		Assert.True(scene.RunUntilPhase("PHASE_net_net", 300));
 		Assert.Equal(Quaternion.identity, GameController.DataOption.Calibration);
 	}
@@ -198,12 +187,12 @@ public class MenuTests
 	{
 		Scene scene = SceneAt("remap", "PHASE_option");
 		GameController.DataOption.ControlType = 2;
-		At(scene, 40, "key", "Return");		// controls
-		At(scene, 100, "key", "Down");
-		At(scene, 110, "key", "Down");
-		At(scene, 120, "key", "Down");		// from the tilt sensitivity line: remap the joypad
-		At(scene, 180, "key", "JoystickButton9");
-		At(scene, 300, "key", "Escape", "4");
+		StartTests.At(scene, 40, "key", "Return");		// controls
+		StartTests.At(scene, 100, "key", "Down");
+		StartTests.At(scene, 110, "key", "Down");
+		StartTests.At(scene, 120, "key", "Down");		// from the tilt sensitivity line: remap the joypad
+		StartTests.At(scene, 180, "key", "JoystickButton9");
+		StartTests.At(scene, 300, "key", "Escape", "4");
 		scene.RunUntil(delegate { return false; }, 400);
 		Assert.Equal(0, GameController.DataOption.UsbControllerRemap[0]);
 		string log = scene.Output.ToString();

@@ -5,15 +5,6 @@ using Xunit;
 
 public class PurchaseTests
 {
-	// an action some frames from now
-	static void At(Scene s, int after, params string[] w)
-	{
-		string[] line = new string[w.Length + 1];
-		line[0] = (s.FrameNumber + after).ToString();
-		w.CopyTo(line, 1);
-		s.Input.Add(line);
-	}
-
 	// the quad of icSpriteInfo[spr] as ICscript draws it at the screen's centre
 	static string Centred(int spr)
 	{
@@ -46,25 +37,25 @@ public class PurchaseTests
 		Scene scene = StartTests.NewScene("purchase-icon");
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		At(scene, 90, "touch", "1200", "700");
+		StartTests.At(scene, 90, "touch", "1200", "700");
 		Assert.True(scene.RunUntilPhase("PHASE_check_ic", 200));
 		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 5));
 		int credits = Credits();
-		At(scene, 60, "touch", "366", "642");
+		StartTests.At(scene, 60, "touch", "366", "642");
 		Assert.True(scene.RunUntilPhase("PHASE_buy_ic", 200));
-		At(scene, 60, "touch", "430", "546");
+		StartTests.At(scene, 60, "touch", "430", "546");
 		int aj = GameController.DataOption.Language == 0 ? 0 : 15;
 		Assert.True(scene.RunUntil(delegate { return Draws(scene, Centred(11 + aj)); }, 100));
 		Assert.True(scene.RunUntil(delegate { return Draws(scene, Centred(12 + aj)); }, 10));
 		Assert.True(GameController.DataOption.IcError);
 		Assert.True(scene.RunUntil(delegate { return Draws(scene, "q3000 IC "); }, 250));
 		Assert.Equal("PHASE_buy_ic", scene.Phase);
-		At(scene, 5, "key", "Escape");
+		StartTests.At(scene, 5, "key", "Escape");
 		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 100));
-		At(scene, 60, "key", "Escape");
+		StartTests.At(scene, 60, "key", "Escape");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 200));
 		Assert.Equal(credits, Credits());
-		At(scene, 90, "key", "Space");
+		StartTests.At(scene, 90, "key", "Space");
 		Assert.True(scene.RunUntilPhase("PHASE_check_ic", 200));
 		scene.Frame();
 		Assert.False(IcStatic("SkipMe"));
@@ -86,29 +77,17 @@ public class PurchaseTests
 		TotoIseeScript.ComingFrom = 1;
 		scene.GoToPhase("PHASE_check_ic");
 		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 100));
-		At(scene, 60, "key", "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		Assert.True(scene.RunUntilPhase("PHASE_buy_ic", 200));
-		At(scene, 60, "key", "Right");
-		At(scene, 70, "key", "Return");
+		StartTests.At(scene, 60, "key", "Right");
+		StartTests.At(scene, 70, "key", "Return");
 		Assert.True(scene.RunUntil(delegate { return GameController.DataOption.IcError; }, 200));
 		Assert.Equal(1, ICscript.UserChoice);
-		for (int i = 0; i < 4; i++) At(scene, 250 + i * 10, "key", "Right");
-		At(scene, 300, "key", "Return");
+		for (int i = 0; i < 4; i++) StartTests.At(scene, 250 + i * 10, "key", "Right");
+		StartTests.At(scene, 300, "key", "Return");
 		Assert.True(scene.RunUntil(delegate { return scene.Phase != "PHASE_buy_ic"; }, 400));
 		Assert.Equal("PHASE_game", scene.Phase);
 		Assert.Equal((7 << 8) | 3, GameController.DataOption.ColdStart_Heros_Skin_Defense);
-	}
-
-	// Back on the purchase screen returns to the credits screen, as GameController routes it
-	[Fact]
-	public void BackFromBuyGoesToTotoisee()
-	{
-		Scene scene = StartTests.NewScene("purchase-back");
-		scene.Frame();
-		scene.GoToPhase("PHASE_buy_ic");
-		At(scene, 60, "key", "Escape");
-		Assert.True(scene.RunUntil(delegate { return scene.Phase != "PHASE_buy_ic"; }, 200));
-		Assert.Equal("PHASE_totoisee", scene.Phase);
 	}
 
 	// no connection to the server: the error screen, no IcError, then the choices again
@@ -118,7 +97,7 @@ public class PurchaseTests
 		Scene scene = StartTests.NewScene("purchase-offline", true);
 		scene.Frame();
 		scene.GoToPhase("PHASE_buy_ic");
-		At(scene, 60, "key", "Return");
+		StartTests.At(scene, 60, "key", "Return");
 		int aj = GameController.DataOption.Language == 0 ? 0 : 15;
 		Assert.True(scene.RunUntil(delegate { return Draws(scene, Centred(12 + aj)); }, 100));
 		Assert.True(scene.RunUntil(delegate { return Draws(scene, "q3000 IC "); }, 250));

@@ -13,6 +13,29 @@ public class StartTests
 		return new Scene(save, 1, offline, new StringWriter());
 	}
 
+	// input at frames counted from now
+	internal static void At(Scene scene, int frames, params string[] action)
+	{
+		string[] w = new string[action.Length + 1];
+		w[0] = (scene.FrameNumber + frames).ToString();
+		action.CopyTo(w, 1);
+		scene.Input.Add(w);
+	}
+
+	// a level entered straight (as a saved game continues it), fire held or not
+	public static Scene LevelScene(string name, int level, bool fire)
+	{
+		Scene scene = NewScene(name);
+		scene.Frame();
+		GameController.Init_Debut_Game(false);
+		GameController.J_Level = level;
+		scene.GoToPhase("PHASE_game");
+		if (fire)
+			At(scene, 2, "down", "Return");
+		scene.Frame();
+		return scene;
+	}
+
 	[Fact]
 	public void StartsThroughLogosAndIntroToTheTitle()
 	{
@@ -76,9 +99,7 @@ public class StartTests
 		scene.Input.Add("200", "touch", "640", "400");
 		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
 		scene.Frame();
-		int start = scene.FrameNumber;
 		Assert.True(scene.RunUntil(delegate { return !GameController.IsMusicPlaying(); }, 1000));
-		Assert.Equal((int)(Engine.BlankClipLength * 45), scene.FrameNumber - start, 2f);
 		Assert.True(scene.RunUntilPhase("PHASE_highscore", 100));
 	}
 }

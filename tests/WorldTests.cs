@@ -15,12 +15,7 @@ public class WorldTests
 	// a level in the game, with its hero and camera held where a test puts them
 	public static Scene Level(string name, int level)
 	{
-		Scene scene = StartTests.NewScene(name);
-		scene.Frame();
-		GameController.Init_Debut_Game(false);
-		GameController.J_Level = level;
-		scene.GoToPhase("PHASE_game");
-		scene.Frame();
+		Scene scene = StartTests.LevelScene(name, level, false);
 		GameController.TheHeroScript.enabled = false;
 		GameController.TheCameraScript.enabled = false;
 		return scene;
