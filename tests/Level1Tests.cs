@@ -8,15 +8,7 @@ public class Level1Tests
 	static Scene NewGame(string name, bool fire)
 	{
 		Scene scene = StartTests.NewScene(name);
-		scene.Input.Add("200", "touch", "640", "400");
-		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		StartTests.At(scene, 80, "key", "Return");
-		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
-		StartTests.At(scene, 20, "key", "Right");
-		StartTests.At(scene, 40, "key", "Return");
-		if (fire)
-			StartTests.At(scene, 120, "down", "Return");
-		Assert.True(scene.RunUntilPhase("PHASE_game", 200));
+		StartTests.IntoTheGame(scene, fire);
 		Assert.Equal(10, GameController.J_Level);
 		return scene;
 	}

@@ -18,14 +18,7 @@ public class Level345Tests
 		GameController.GameToSave(false);
 		scene.Quit();
 		scene = new Scene(scene.SaveFolder, 1, false, new StringWriter());
-		scene.Input.Add("200", "touch", "640", "400");
-		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
-		StartTests.At(scene, 60, "key", "Return");
-		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
-		StartTests.At(scene, 20, "key", "Right");
-		StartTests.At(scene, 40, "key", "Return");
-		StartTests.At(scene, 120, "down", "Return");
-		Assert.True(scene.RunUntilPhase("PHASE_game", 200));
+		StartTests.IntoTheGame(scene, true);
 		Assert.Equal(level, GameController.J_Level);
 		return scene;
 	}

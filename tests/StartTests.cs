@@ -22,6 +22,21 @@ public class StartTests
 		scene.Input.Add(w);
 	}
 
+	// past the intro to the title, its first line by keys (New game, or Continue with a save), past the purchase screen
+	// as a player goes on playing, into the game
+	internal static void IntoTheGame(Scene scene, bool fire)
+	{
+		scene.Input.Add("200", "touch", "640", "400");
+		Assert.True(scene.RunUntilPhase("PHASE_title", 400));
+		At(scene, 80, "key", "Return");
+		Assert.True(scene.RunUntilPhase("PHASE_totoisee", 600));
+		At(scene, 20, "key", "Right");
+		At(scene, 40, "key", "Return");
+		if (fire)
+			At(scene, 120, "down", "Return");
+		Assert.True(scene.RunUntilPhase("PHASE_game", 200));
+	}
+
 	// a level entered straight (as a saved game continues it), fire held or not
 	public static Scene LevelScene(string name, int level, bool fire)
 	{
