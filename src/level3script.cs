@@ -20,7 +20,6 @@ public static class level3script
 		{
 			sceneObjectForStatic = null;
 			GameController.StaticAndDynamicReferenceIndex[i] = -1;
-			GameController.DebrisGeneratorIndex[i] = -1;
 			debrisGeneratorType = 0;
 
 			switch(GameController.CurrentStaticAndDynamic[i].itemId)

@@ -25,7 +25,7 @@ public static class level4script
 				NewObject = null;
 
 				GameController.StaticAndDynamicReferenceIndex[i] = -1;
-				GameController.DebrisGeneratorIndex[i] = -1;Debrisnumber = 0;
+				Debrisnumber = 0;
 				switch(GameController.CurrentStaticAndDynamic[i].itemId)
 					{
 					case(0):

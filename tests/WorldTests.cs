@@ -212,4 +212,19 @@ public class WorldTests
 		Assert.Equal(1, dmg.GenerateDebris(new GameObject().transform, 2, null));
 		Assert.False(dmg.DoGeneration());
 	}
+
+	// the level's objects that break share one generator a kind: every generator made is held by its kind
+	[Theory]
+	[InlineData(10)]
+	[InlineData(30)]
+	public void ALevelMakesOneDebrisGeneratorForEachKindThatBreaks(int level)
+	{
+		Level("world-debris-" + level, level);
+		System.Collections.Generic.List<int> held = new System.Collections.Generic.List<int>();
+		foreach (int[] kinds in new int[][] { GameController.DebrisGeneratorIndex, GameController.EnemyTypeDebris })
+			foreach (int k in kinds)
+				if (k >= 0 && !held.Contains(k))
+					held.Add(k);
+		Assert.Equal(held.Count, GameController.TheDMG.GenerateDebris(new GameObject().transform, 1, null));
+	}
 }

@@ -222,7 +222,6 @@ public static class level5script
 		{
 			go = null;
 			GameController.StaticAndDynamicReferenceIndex[i] = -1;
-			GameController.DebrisGeneratorIndex[i] = -1;
 			flags = 0;
 			switch( GameController.CurrentStaticAndDynamic[i].itemId)
 			{

@@ -21,7 +21,6 @@ public static class level1script
 		{
 			sceneObjectForStatic = null;
 			GameController.StaticAndDynamicReferenceIndex[i] = -1;
-			GameController.DebrisGeneratorIndex[i] = -1;
 			debrisGeneratorType = 0;
 			
 			switch(GameController.CurrentStaticAndDynamic[i].itemId)

@@ -11,7 +11,6 @@ public static class level2script {
         for (int j = 0; j < objectCount; j++) {
             UnityEngine.GameObject gameObject = null;
             GameController.StaticAndDynamicReferenceIndex[j] = -1;
-            GameController.DebrisGeneratorIndex[j] = -1;
             int debrisCount = 0;
             switch (GameController.CurrentStaticAndDynamic[j].itemId) {
             case 0:
