@@ -89,6 +89,14 @@ public class StartTests
 		Assert.Equal(Color.red, d.colors[0]);
 		Engine.Step();
 		Assert.Empty(Engine.Drawn);
+		// two textures in one list: one mesh each, each with its own quad
+		s.AddInfo(new SPRSpriteInfo[] { new SPRSpriteInfo(0, 0, new Vector2(0.25f, 0.75f), new Vector2(0.5f, 0.5f), 40, 20, new Vector2(10, 20)) }, new Texture2D(64, 64));
+		s.Insert2DSprite(new Vector3(100, 200, 0), new Vector3(2, 1, 1), Color.red, 0);
+		s.Insert2DSprite(new Vector3(300, 200, 0), new Vector3(2, 1, 1), Color.red, 1);
+		Engine.Step();
+		Assert.Equal(2, Engine.Drawn.Count);
+		Assert.Equal(new Vector3(80, 180, 0), Engine.Drawn[0].vertices[2]);
+		Assert.Equal(new Vector3(280, 180, 0), Engine.Drawn[1].vertices[2]);
 	}
 
 	[Fact]

@@ -14,6 +14,7 @@ public class DrawCall
     public Vector2[] uv;
     public Color[] colors;
     public int[] triangles;
+    internal Mesh mesh;
 }
 
 public static class Engine
@@ -143,6 +144,10 @@ public static class Engine
             Compact();
         }
 
+        foreach (var d in drawing)     // a queued mesh is drawn as it stands at the frame's end
+        {
+            d.vertices = d.mesh.vertices; d.uv = d.mesh.uv; d.colors = d.mesh.colors; d.triangles = d.mesh.triangles;
+        }
         Drawn = drawing;
         drawing = new List<DrawCall>();
     }

@@ -165,14 +165,10 @@ public static class Graphics
     public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Material material, int layer, Camera camera = null) =>
         DrawMesh(mesh, Matrix4x4.TRS(position, rotation, Vector3.one), material, layer, camera);
 
-    // Records the call (with copies of the mesh arrays) for Engine.Drawn.
+    // Queues the mesh for Engine.Drawn: as in Unity, it is drawn later, as it stands at the frame's end.
     public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer, Camera camera = null)
     {
         if (mesh == null) return;
-        Engine.drawing.Add(new DrawCall
-        {
-            camera = camera, material = material, matrix = matrix,
-            vertices = mesh.vertices, uv = mesh.uv, colors = mesh.colors, triangles = mesh.triangles
-        });
+        Engine.drawing.Add(new DrawCall { camera = camera, material = material, matrix = matrix, mesh = mesh });
     }
 }

@@ -30,7 +30,7 @@ public class SpriteRenderer : MonoBehaviour
 	private System.Collections.Generic.List<Quad>[] Lists;
 	private Material[] Materials;
 	private System.Collections.Generic.Dictionary<Texture2D, Material>[] TexturedMaterials;
-	private Mesh[,] Meshes;
+	private System.Collections.Generic.List<Mesh>[,] Meshes;	// a mesh per texture batch: a queued mesh is drawn at the frame's end
 	private int NbBuffer;
 	private int CurrentBuffer;
 	private int CurrentList;
@@ -46,7 +46,7 @@ public class SpriteRenderer : MonoBehaviour
 		Lists = new System.Collections.Generic.List<Quad>[parameters.Length];
 		Materials = new Material[parameters.Length];
 		TexturedMaterials = new System.Collections.Generic.Dictionary<Texture2D, Material>[parameters.Length];
-		Meshes = new Mesh[parameters.Length, NbBuffer];
+		Meshes = new System.Collections.Generic.List<Mesh>[parameters.Length, NbBuffer];
 		for (int i = 0; i < parameters.Length; i++)
 		{
 			Lists[i] = new System.Collections.Generic.List<Quad>();
@@ -54,7 +54,7 @@ public class SpriteRenderer : MonoBehaviour
 			Materials[i].renderQueue = parameters[i].renderQueue;
 			TexturedMaterials[i] = new System.Collections.Generic.Dictionary<Texture2D, Material>();
 			for (int b = 0; b < NbBuffer; b++)
-				Meshes[i, b] = new Mesh();
+				Meshes[i, b] = new System.Collections.Generic.List<Mesh>();
 		}
 		CurrentList = 0;
 	}
@@ -100,7 +100,8 @@ public class SpriteRenderer : MonoBehaviour
 		{
 			Lists[i].Clear();
 			for (int b = 0; b < NbBuffer; b++)
-				Object.DestroyImmediate(Meshes[i, b]);
+				foreach (Mesh m in Meshes[i, b])
+					Object.DestroyImmediate(m);
 			Object.DestroyImmediate(Materials[i]);
 			foreach (Material m in TexturedMaterials[i].Values)
 				Object.DestroyImmediate(m);
@@ -311,13 +312,16 @@ public class SpriteRenderer : MonoBehaviour
 				if (!textures.Contains(list[n].tex))
 					textures.Add(list[n].tex);
 			// one mesh per texture of the list
+			int nbBatch = 0;
 			foreach (Texture2D tex in textures)
 			{
 				System.Collections.Generic.List<Quad> batch = new System.Collections.Generic.List<Quad>();
 				for (int n = 0; n < list.Count; n++)
 					if (list[n].tex == tex)
 						batch.Add(list[n]);
-				Mesh mesh = Meshes[i, CurrentBuffer];
+				if (nbBatch == Meshes[i, CurrentBuffer].Count)
+					Meshes[i, CurrentBuffer].Add(new Mesh());
+				Mesh mesh = Meshes[i, CurrentBuffer][nbBatch++];
 				Vector3[] v = new Vector3[batch.Count * 4];
 				Vector2[] uv = new Vector2[batch.Count * 4];
 				Color[] c = new Color[batch.Count * 4];
