@@ -406,6 +406,7 @@ public static class OptionScript {
 				if( TheJoyScript.TouchZone( (int)position.x - 48, (int)position.y - 48, 96, 96 ) == true )
 				{
 					pressed = true;
+					buttonRebound = true;
 				}
 			}		
 		}
@@ -1504,8 +1505,8 @@ public static class OptionScript {
 			atPosition.y += 454f;
 			float f = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.SfxVolume );
 			GameController.DataOption.SfxVolume = f;
-			atPosition.x -= 505f;
-			atPosition.y -= 459f;
+			atPosition.x -= 500f;
+			atPosition.y -= 454f;
 
 			atPosition.x += 250f;
 			atPosition.y += 300f;
@@ -1674,7 +1675,7 @@ public static class OptionScript {
 
 			if( lineChanged == false )
 			{
-				int maximumLine = 4;
+				int maximumLine = 3;
 				
 				if( GameController.DataOption.ControlType == 1 ) maximumLine -= 1;
 				
@@ -2692,6 +2693,8 @@ public static class OptionScript {
 			FileStream fs=File.OpenRead(path);
 			BinaryReader r = new BinaryReader(fs);
 			byte[] EncryptedBuf = r.ReadBytes(65536);
+			r.Close();
+			fs.Close();
 			
 			// Decypher the block
 			MemoryStream memSt=new MemoryStream();
@@ -2758,11 +2761,6 @@ public static class OptionScript {
 					ReadHighScores();
 				}
 			}
-			
-			r.Close();
-
-			fs.Close();
-			
 		}
 		catch(Exception e)
 		{

@@ -493,7 +493,7 @@ public static class NameScript {
 
         if (wantSingleRightPress) {
             FontWheelLetters wantedStart = moveToLetter;
-            if (currLetter == FontWheelLetters.END) {
+            if (moveToLetter == FontWheelLetters.END) {
                 wantedStart = FontWheelLetters.FontA;
             } else {
                 wantedStart = wantedStart + 1;
@@ -513,7 +513,7 @@ public static class NameScript {
         }
         if (wantSingleLeftPress) {
             FontWheelLetters wantedStart = moveToLetter;
-            if (currLetter == FontWheelLetters.FontA) {
+            if (moveToLetter == FontWheelLetters.FontA) {
                 wantedStart = FontWheelLetters.END;
             } else {
                 wantedStart = wantedStart - 1;
@@ -574,6 +574,7 @@ public static class NameScript {
             float singleAngle = 360f / fontGameObjects.Length;
             float a = singleAngle * i;
             a = Mathf.Abs(a - wr);
+            if (a > 180.0f) a = 360.0f - a;
             if (a < dist) {
                 dist = a;
                 letter = i;
@@ -592,6 +593,7 @@ public static class NameScript {
             float singleAngle = 360f / fontGameObjects.Length;
             float a = singleAngle * i;
             a = Mathf.Abs(a - wr);
+            if (a > 180.0f) a = 360.0f - a;
             if (a < dist) {
                 dist = a;
                 letter = i;

@@ -85,8 +85,6 @@ public partial class GameController : MonoBehaviour
 	{
 		if (!MusicFadeOut)
 			AudioSourceMusic.volume = DataOption.MusicVolume * (MusicHalfVolume ? 0.5f : 1f);
-		AudioSourceComment.volume = DataOption.SfxVolume;
-		AudioSourceBonus.volume = DataOption.SfxVolume;
 	}
 
 	// every frame: the fade out, and the music lowered while a comment speaks

@@ -37,7 +37,7 @@ public static class level0script
 		for(int i=0; i < 32; i++)
 		{
 			GameObject obj = null;
-			switch(UnityEngine.Random.Range (0, 3))
+			switch(UnityEngine.Random.Range (0, 4))
 			{
 			case 0 :	obj = (GameObject) Resources.Load("Asteroid1Prefab");break;
 			case 1 :	obj = (GameObject) Resources.Load("Asteroid2Prefab");break;

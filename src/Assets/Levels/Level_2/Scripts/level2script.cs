@@ -230,7 +230,7 @@ public static class level2script {
         GameController.RegisterFOG(733, 781, 0, 2000, 0, 2000, 175, 255, 225);
         GameController.RegisterFOG(782, 819, 0, 50000, 0, 4000, 175, 225, 255);
         GameController.RegisterFOG(820, 840, 0, 4000, 0, 18000, 175, 225, 255);
-        GameController.RegisterFOG(841, 980, 0, 18000, 0, 50000, 175, 225, 255);
+        GameController.RegisterFOG(841, 880, 0, 18000, 0, 50000, 175, 225, 255);
         GameController.RegisterFOG(881, 999, 0, 50000, 0, 50000, 175, 225, 255);
         GameController.EnableFog = GameController.TegraMode;
     }

@@ -736,7 +736,7 @@ public static class HighscoreScript
         {
             position.x -= 29 * digits;
             number = (int)(highScoreData.Score / place) % 10;
-            if (number > 0 || printZero)
+            if (number > 0 || printZero || place == 1)
             {
                 uiRenderer.Insert2DSprite(position, temporaryScale, withColor, (172) + number);
                 printZero = true;

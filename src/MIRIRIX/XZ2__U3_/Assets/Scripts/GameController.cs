@@ -492,7 +492,7 @@ public partial class GameController : MonoBehaviour {
                 case PHASE_GAME.PHASE_logo:         HyperLogoScript.free_logo();		break;
                 case PHASE_GAME.PHASE_logo_nvidia:  HyperLogoScript.free_logo();		break;
                 case PHASE_GAME.PHASE_intro:        IntroScript.free_intro();           break;
-                case PHASE_GAME.PHASE_tutorial0:    IntroScript.free_intro();   break;
+                case PHASE_GAME.PHASE_tutorial0:    HyperLogoScript.free_logo();   break;
                 case PHASE_GAME.PHASE_rate:         RateScript.free_rate();             break;
                 case PHASE_GAME.PHASE_buy_ic:       
                                                     ICscript.free_ic();                 
