@@ -130,9 +130,7 @@ GameObject t=GameController.FromDynamic(IndexStargate,8);
 
 if(t!=null)
 	{
-	StargateScript TheNewScript;
-	TheNewScript = t.GetComponent<StargateScript>();
-	TheNewScript.Init(percentage);
+	t.GetComponent<StargateScript>().Init(percentage);
 	t.SetActiveRecursively(true);
 	}
 }
@@ -163,9 +161,7 @@ if(t!=null)
 	 loc.y += hauteur_from_ground;
 	 loc2.y += light_hauteur_from_ground;
 	 
-	RaylightScript TheNewScript;
-	TheNewScript = t.GetComponent<RaylightScript>();
-	TheNewScript.Init(loc, loc2, light_range,PMD.pathPlane.localToWorldRotation,end,
+	t.GetComponent<RaylightScript>().Init(loc, loc2, light_range,PMD.pathPlane.localToWorldRotation,end,
 						zx,zx,zy,
 						new Color(1.0f,1.0f,0.8f,1.0f),
 						new Color(1.0f,1.0f,0.8f,1.0f)*0.5f,new Color(1.0f,1.0f,0.8f,1.0f)*0.5f

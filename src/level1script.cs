@@ -88,11 +88,11 @@ public static class level1script
 			
 			if((GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].spawnGround == 0)  && (GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic] >=0))
 			{
-				GameObject obj2 = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
-				BuildingScript myScript2;
-				RockScript myScript4;
-				MissileLauncherScript myScript6;
-				PannelScript myScript8;
+				GameObject obj = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
+				BuildingScript building;
+				RockScript rock;
+				MissileLauncherScript launcher;
+				PannelScript pannel;
 
 				switch(GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId)
 				{
@@ -123,9 +123,9 @@ public static class level1script
 				case 34:
 				case 35:
 				case 36:
-					myScript2 = obj2.GetComponent<BuildingScript>();
-					obj2.SetActiveRecursively(true);
-					myScript2.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
+					building = obj.GetComponent<BuildingScript>();
+					obj.SetActiveRecursively(true);
+					building.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 					break;
 
 				case 18 :
@@ -133,25 +133,25 @@ public static class level1script
 					case 29 :
 					case 30 :
 					case 31 :
-						myScript4 = obj2.GetComponent<RockScript>();
-						obj2.SetActiveRecursively(true);
-						myScript4.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
+						rock = obj.GetComponent<RockScript>();
+						obj.SetActiveRecursively(true);
+						rock.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						break;
 						case 20 :
-							myScript6 = obj2.GetComponent<MissileLauncherScript>();
-							obj2.SetActiveRecursively(true);
-							myScript6.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
+							launcher = obj.GetComponent<MissileLauncherScript>();
+							obj.SetActiveRecursively(true);
+							launcher.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 							break;
 							case 22 :	
 								case 23 :
-									myScript8 = obj2.GetComponent<PannelScript>();
-									obj2.SetActiveRecursively(true);
-									myScript8.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
+									pannel = obj.GetComponent<PannelScript>();
+									obj.SetActiveRecursively(true);
+									pannel.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 									break;
 									case 19 :
-										ManHoleScript myScript7 = obj2.GetComponent<ManHoleScript>();
-										obj2.SetActiveRecursively(true);
-										myScript7.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
+										ManHoleScript manHole = obj.GetComponent<ManHoleScript>();
+										obj.SetActiveRecursively(true);
+										manHole.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 										break;
 				}
 			}
@@ -164,14 +164,14 @@ public static class level1script
 		{
 			if(GameController.CurrentStaticAndDynamic[i].spawnGround == ground)
 			{
-				GameObject obj2 = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
-				BidonScript myScript5;
+				GameObject obj = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
+				BidonScript bidon;
 				switch(GameController.CurrentStaticAndDynamic[i].itemId)
 				{
 				case 1 :
-					myScript5 = obj2.GetComponent<BidonScript>();
-					obj2.SetActiveRecursively(true);
-					myScript5.Init(i, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[i].itemId]);
+					bidon = obj.GetComponent<BidonScript>();
+					obj.SetActiveRecursively(true);
+					bidon.Init(i, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[i].itemId]);
 					break;
 				}
 			}
@@ -187,7 +187,7 @@ public static class level1script
 		GameController.Heros_TimeLeft = GameController.Heros_TimeLeftRom = 25 * 60 * 1000;
 
 		var btab = new byte[16384];
-		NativeCalls.InitHeroEnergyFcn((short)1, ref btab);
+		NativeCalls.InitHeroEnergyFcn(1, ref btab);
 		GameController.pathManager = new LevelPathManager(btab, 1.0f);
 
 
@@ -206,23 +206,23 @@ public static class level1script
 		GameController.CurrentStaticAndDynamic = Level1StaticAndDynamicObjectInfo.taggedObjectInfo;
 		WarmUpStaticAndDynamicLevel();
 
-		int nbTest=0;
-		nbTest = GameController.Add_EnemyPool(nbTest, 3, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest, 4, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest, 5, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest,14, 8,true);
+		int poolIndex=0;
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 3, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 4, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 5, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,14, 8,true);
 		
-		nbTest = GameController.Add_EnemyPool(nbTest, 6, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest, 7, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest, 8, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest,16, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 6, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 7, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 8, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,16, 4,false);
 				
-		nbTest = GameController.Add_EnemyPool(nbTest,10, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest,11, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,10, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,11, 4,false);
 		
-		nbTest = GameController.Add_EnemyPool(nbTest, 15, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 15, 4,false);
 		
-		nbTest = GameController.Add_EnemyPool(nbTest, 17, 1,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 17, 1,false);
 
 
 		GameController.IndexBoss1Missile = GameController.NbDynamicObject;
@@ -239,9 +239,7 @@ public static class level1script
 		GameController.MainLight.transform.rotation = Quaternion.Euler(0.0f, 100.0f, 0.0f);
 		
 		//Lens Flare
-		Quaternion quaternion = Quaternion.AngleAxis(10, Vector3.up);
-		
-		Vector3 lfPos = quaternion * Vector3.forward;
+		Vector3 lfPos = Quaternion.AngleAxis(10, Vector3.up) * Vector3.forward;
 		lfPos.y = 0.3f;
 		lfPos.Normalize();
 		lfPos *= 10000.0f;

@@ -60,7 +60,7 @@ public static class level3script
 
 			if((GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].spawnGround == 0)  && (GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic] >=0))
 			{
-				GameObject obj2 = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
+				GameObject obj = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
 				int debris = GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId];
 
 				switch(GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId)
@@ -70,24 +70,24 @@ public static class level3script
 				case 2:
 				case 3:
 				case 4:
-					BuildingScript myScript2 = obj2.GetComponent<BuildingScript>();
-					obj2.SetActiveRecursively(true);
-					myScript2.Init(GameController.CurrentProgressionStaticDynamic, debris);
+					BuildingScript building = obj.GetComponent<BuildingScript>();
+					obj.SetActiveRecursively(true);
+					building.Init(GameController.CurrentProgressionStaticDynamic, debris);
 					break;
 
 				case 5:
 				case 6:
 				case 8:
 				case 9:
-					RockScript myScript4 = obj2.GetComponent<RockScript>();
-					obj2.SetActiveRecursively(true);
-					myScript4.Init(GameController.CurrentProgressionStaticDynamic, debris);
+					RockScript rock = obj.GetComponent<RockScript>();
+					obj.SetActiveRecursively(true);
+					rock.Init(GameController.CurrentProgressionStaticDynamic, debris);
 					break;
 
 				case 7:
-					MissileLauncherScript myScript6 = obj2.GetComponent<MissileLauncherScript>();
-					obj2.SetActiveRecursively(true);
-					myScript6.Init(GameController.CurrentProgressionStaticDynamic, debris);
+					MissileLauncherScript launcher = obj.GetComponent<MissileLauncherScript>();
+					obj.SetActiveRecursively(true);
+					launcher.Init(GameController.CurrentProgressionStaticDynamic, debris);
 					break;
 				}
 			}
@@ -100,13 +100,13 @@ public static class level3script
 		{
 			if(GameController.CurrentStaticAndDynamic[i].spawnGround == ground)
 			{
-				GameObject obj2 = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
+				GameObject obj = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[i]];
 				switch(GameController.CurrentStaticAndDynamic[i].itemId)
 				{
 				case 10 :
-					BidonScript myScript5 = obj2.GetComponent<BidonScript>();
-					obj2.SetActiveRecursively(true);
-					myScript5.Init(i, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[i].itemId]);
+					BidonScript bidon = obj.GetComponent<BidonScript>();
+					obj.SetActiveRecursively(true);
+					bidon.Init(i, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[i].itemId]);
 					break;
 				}
 			}
@@ -120,9 +120,9 @@ public static class level3script
 		GameController.MainLightIntensity = GameController.MainLightIntensityTarget = 0.8f;
 		GameController.Heros_TimeLeft = GameController.Heros_TimeLeftRom = 1500000;
 
-		byte[] PathManager = new byte[16384];
-		NativeCalls.InitHeroEnergyFcn(3, ref PathManager);
-		GameController.pathManager = new LevelPathManager(PathManager, 1.0f);
+		byte[] btab = new byte[16384];
+		NativeCalls.InitHeroEnergyFcn(3, ref btab);
+		GameController.pathManager = new LevelPathManager(btab, 1.0f);
 
 		GameController.L3Rock1 = (GameObject)Resources.Load("L3Rock1Prefab");
 
@@ -142,19 +142,19 @@ public static class level3script
 		for(float Ca = 5.0f; Ca < 90.0f; Ca += 20.0f)
 			GameController.InsertStargate(Ca/100.0f);
 
-		int nbTest=0;
-		nbTest = GameController.Add_EnemyPool(nbTest, 3, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest, 4, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest, 5, 8,true);
+		int poolIndex=0;
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 3, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 4, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex, 5, 8,true);
 		// fighters and bombers
-		nbTest = GameController.Add_EnemyPool(nbTest,21, 8,true);
-		nbTest = GameController.Add_EnemyPool(nbTest,22, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,21, 8,true);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,22, 4,false);
 
-		nbTest = GameController.Add_EnemyPool(nbTest,18, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest,19, 4,false);
-		nbTest = GameController.Add_EnemyPool(nbTest,10, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,18, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,19, 4,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,10, 4,false);
 		// boss
-		nbTest = GameController.Add_EnemyPool(nbTest,26, 1,false);
+		poolIndex = GameController.Add_EnemyPool(poolIndex,26, 1,false);
 
 		GameController.IndexBoss1Missile = GameController.NbDynamicObject;
 		for(int i = 0; i < 4; i++)

@@ -29,7 +29,7 @@ public static class level4script
 				switch(GameController.CurrentStaticAndDynamic[i].itemId)
 					{
 					case(0):
-						NewObject = NewObject = (GameObject)Resources.Load("BigAntennaPrefab");
+						NewObject = (GameObject)Resources.Load("BigAntennaPrefab");
 						break;
 
 					case(1):
@@ -194,9 +194,9 @@ public static class level4script
 			GameController.Heros_TimeLeft = GameController.Heros_TimeLeftRom = 1500000;
 		
 
-			byte[] PathManager  = new byte[256*64];
-			NativeCalls.InitHeroEnergyFcn(4,ref PathManager);
-			GameController.pathManager = new LevelPathManager(PathManager, 1.0f);
+			byte[] btab  = new byte[256*64];
+			NativeCalls.InitHeroEnergyFcn(4,ref btab);
+			GameController.pathManager = new LevelPathManager(btab, 1.0f);
 
 			GameController.L4Crystal = 	(GameObject)Resources.Load("CrystalPrefab");
 			GameController.DefTurret = 	(GameObject)Resources.Load("DefTurretPrefab");
@@ -210,7 +210,7 @@ public static class level4script
 			GameController.InsertDynamic( (GameObject)Resources.Load("CaveDoorSet"), Vector3.zero, Quaternion.identity, true );
 
 
-			GameController.SkySphere = (GameObject)Object.Instantiate(Resources.Load("SkySphereLevel4"),new Vector3(0,0,0), Quaternion.Euler(0,80,0)) as GameObject;
+			GameController.SkySphere = (GameObject)Object.Instantiate(Resources.Load("SkySphereLevel4"),new Vector3(0,0,0), Quaternion.Euler(0,80,0));
 			GameController.SkySphereUV  = GameController.SkySphere.renderer.material.GetTextureOffset("_BlendTex");
 			GameController.SkySphereUV.x = 0.55f;
 			GameController.SkyColor = GameController.SkyColorDest = new Color(0.0f,0.66f,0.885f,1);
@@ -262,30 +262,30 @@ public static class level4script
 			
 			//***************************************************
 
-			int Leveloffset8 = 0;
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,0,8,true);
+			int poolIndex = 0;
+			poolIndex = GameController.Add_EnemyPool(poolIndex,0,8,true);
 
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,1,8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,1,8,true);
 
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,2,8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,2,8,true);
 
 			// helicopter
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,6,4,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,6,4,false);
 			
 			// Karma Bot
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,18,4,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,18,4,false);
 
 			// CaveBot
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,8,4,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,8,4,false);
 
 			// CaveBot2
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,19,4,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,19,4,false);
 
 			// TowerBot
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,10,4,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,10,4,false);
 
 			// boss monitor1
-			Leveloffset8 = GameController.Add_EnemyPool(Leveloffset8,20,1,false);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,20,1,false);
 
 
 			GameController.IndexAsteroid = GameController.NbDynamicObject;

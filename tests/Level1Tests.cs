@@ -40,7 +40,7 @@ public class Level1Tests
 	{
 		Scene scene = StartTests.NewScene("path");
 		byte[] data = new byte[16384];
-		NativeCalls.InitHeroEnergyFcn((short)1, ref data);
+		NativeCalls.InitHeroEnergyFcn(1, ref data);
 		LevelPathManager path = new LevelPathManager(data, 1f);
 		MovementPathData a = new MovementPathData();
 		MovementPathData b = new MovementPathData();

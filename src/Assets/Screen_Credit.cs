@@ -227,9 +227,8 @@ public static class	CreditScript
 				rc = true;
 		}
 		S.SetRenderingParametersIndex(layer);
-	System.Int32	sprite = spr;
 
-		S.Insert2DSprite(new Vector3(ButtonX,ButtonY,1.0f),new Color(1.0f,1.0f,1.0f,ButtonAlpha * f),sprite);
+		S.Insert2DSprite(new Vector3(ButtonX,ButtonY,1.0f),new Color(1.0f,1.0f,1.0f,ButtonAlpha * f),spr);
 
 		return(rc);
 	}
@@ -290,7 +289,7 @@ public static class	CreditScript
 		{
 		Color	ActualLightColor = GameController.MainLight.light.color;
 
-			ActualLightColor = Color.Lerp(ActualLightColor,(Color32)(new Color32(225,174,57,255)),tf);
+			ActualLightColor = Color.Lerp(ActualLightColor,new Color32(225,174,57,255),tf);
 			GameController.MainLight.light.color = ActualLightColor;
 
 		float	f = ActualLightColor.r * 0.1f;

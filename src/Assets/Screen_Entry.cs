@@ -168,9 +168,8 @@ public	static class EntryScript
 				rc = true;
 		}
 		S.SetRenderingParametersIndex(layer);
-	System.Int32	sprite = spr;
 
-		S.Insert2DSprite(new Vector3(ButtonX,ButtonY,1.0f),new Color(1.0f,1.0f,1.0f,ButtonAlpha * f),sprite);
+		S.Insert2DSprite(new Vector3(ButtonX,ButtonY,1.0f),new Color(1.0f,1.0f,1.0f,ButtonAlpha * f),spr);
 
 		return(rc);
 	}

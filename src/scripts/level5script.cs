@@ -302,8 +302,8 @@ public static class level5script
 				{
 					
 					bool isActive;
-					GameObject aa;
-					aa = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
+					GameObject NewObject;
+					NewObject = GameController.DynamicObject[GameController.StaticAndDynamicReferenceIndex[GameController.CurrentProgressionStaticDynamic]];
 					isActive = false;
 					switch(GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId)
 					{
@@ -324,8 +324,8 @@ public static class level5script
 						case 37 :						
 						case 38 :
 						{
-							StaticOBJOnlyScript StaticOBJOnlyScriptRef = aa.GetComponent<StaticOBJOnlyScript>();
-							aa.SetActiveRecursively(true);
+							StaticOBJOnlyScript StaticOBJOnlyScriptRef = NewObject.GetComponent<StaticOBJOnlyScript>();
+							NewObject.SetActiveRecursively(true);
 							StaticOBJOnlyScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break ;
@@ -346,16 +346,16 @@ public static class level5script
 						case 31 :
 						case 32 :
 						{
-							RockScript RockScriptRef = aa.GetComponent<RockScript>();
-							aa.SetActiveRecursively(true);
+							RockScript RockScriptRef = NewObject.GetComponent<RockScript>();
+							NewObject.SetActiveRecursively(true);
 							RockScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
 						
 						case 35 : // 1des.lights
 						{
-							L5LightPoleScript L5LightPoleScriptRef = aa.GetComponent<L5LightPoleScript>();
-							aa.SetActiveRecursively(true);
+							L5LightPoleScript L5LightPoleScriptRef = NewObject.GetComponent<L5LightPoleScript>();
+							NewObject.SetActiveRecursively(true);
 
 							L5LightPoleScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 							
@@ -366,16 +366,16 @@ public static class level5script
 						case 18 : // 2_descender.antenna
 						case 19 : // 2_descender.antenna
 						{
-							AntennaScript AntennaScriptRef = aa.GetComponent<AntennaScript>();
-							aa.SetActiveRecursively(true);
+							AntennaScript AntennaScriptRef = NewObject.GetComponent<AntennaScript>();
+							NewObject.SetActiveRecursively(true);
 							AntennaScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
 						
 						case 14 : // 2_descender.builds
 						{
-							BuildingScript BuildingScriptRef = aa.GetComponent<BuildingScript>();
-							aa.SetActiveRecursively(true);
+							BuildingScript BuildingScriptRef = NewObject.GetComponent<BuildingScript>();
+							NewObject.SetActiveRecursively(true);
 							BuildingScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
@@ -383,32 +383,32 @@ public static class level5script
 
 						case 33 : // 3.L5Shooter
 						{
-							L5ShooterScript L5ShooterScriptRef = aa.GetComponent<L5ShooterScript>();
-							aa.SetActiveRecursively(true);
+							L5ShooterScript L5ShooterScriptRef = NewObject.GetComponent<L5ShooterScript>();
+							NewObject.SetActiveRecursively(true);
 							L5ShooterScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
 						
 						case 34 : // 3.L5ShooterRocket
 						{
-							LaserLauncherScript LaserLauncherScriptRef = aa.GetComponent<LaserLauncherScript>();
-							aa.SetActiveRecursively(true);
+							LaserLauncherScript LaserLauncherScriptRef = NewObject.GetComponent<LaserLauncherScript>();
+							NewObject.SetActiveRecursively(true);
 							LaserLauncherScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
 						
 						case 23  : // 4_scamander.L3Flamethrower
 						{
-							L5TunnelShooterScript L5TunnelShooterScriptRef = aa.GetComponent<L5TunnelShooterScript>();
-							aa.SetActiveRecursively(true);
+							L5TunnelShooterScript L5TunnelShooterScriptRef = NewObject.GetComponent<L5TunnelShooterScript>();
+							NewObject.SetActiveRecursively(true);
 							L5TunnelShooterScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
 						
 						case 13  : // 3.BigTower
 						{
-							ToweLaserScript ToweLaserScriptRef = aa.GetComponent<ToweLaserScript>();
-							aa.SetActiveRecursively(true);
+							ToweLaserScript ToweLaserScriptRef = NewObject.GetComponent<ToweLaserScript>();
+							NewObject.SetActiveRecursively(true);
 							ToweLaserScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;
@@ -417,8 +417,8 @@ public static class level5script
 
 						case 11 : // defTurret
 						{
-							BigTourelleScript BigTourelleScriptRef = aa.GetComponent<BigTourelleScript>();
-							aa.SetActiveRecursively(true);
+							BigTourelleScript BigTourelleScriptRef = NewObject.GetComponent<BigTourelleScript>();
+							NewObject.SetActiveRecursively(true);
 							BigTourelleScriptRef.Init(GameController.CurrentProgressionStaticDynamic, GameController.DebrisGeneratorIndex[GameController.CurrentStaticAndDynamic[GameController.CurrentProgressionStaticDynamic].itemId]);
 						}
 						break;

@@ -577,7 +577,7 @@ public partial class GameController : MonoBehaviour
             ThunderDelay = 5;
 
 		PowerUp_Delay++;
-		bool EnableInfo = Heros_Draw_Cinema;
+		bool SavedDrawCinema = Heros_Draw_Cinema;
 		if (TheCameraScript.JumpInProgress == true)
 		    Heros_Draw_Cinema = true;
 		if ((Heros_Draw_Overlay == true)&&(Heros_Draw_Cinema == false)&&(Heros_Draw_Weapon == false)&&(Heros_Draw_Boss == false))
@@ -594,20 +594,20 @@ public partial class GameController : MonoBehaviour
                 if (Heros_Draw_Boss == false)
                     Affiche_Overlay_Cinema( DeltaTimeF);
         }
-		Heros_Draw_Cinema = EnableInfo;
+		Heros_Draw_Cinema = SavedDrawCinema;
 		SpriteOverlay.SetRenderingParametersIndex(0);
 		
 		if (GameController.EnableFog == true)
 		{
-			int IndexPower = Heros_Progression;
-			if (IndexPower > 999)
-				IndexPower = 999;
-			if (IndexPower < 0)
-				IndexPower = 0;
+			int FogProgression = Heros_Progression;
+			if (FogProgression > 999)
+				FogProgression = 999;
+			if (FogProgression < 0)
+				FogProgression = 0;
 			
-			if (IndexPower>ProgressionFogIndex)
+			if (FogProgression>ProgressionFogIndex)
 			{
-				ProgressionFogIndex = IndexPower;	
+				ProgressionFogIndex = FogProgression;	
 
 				GameController.CurrentColorFog.r = ((ProgressionFogColor[ProgressionFogIndex]>>16) & 0xff)/255.0f;
 				GameController.CurrentColorFog.g = ((ProgressionFogColor[ProgressionFogIndex]>>8) & 0xff)/255.0f;

@@ -261,30 +261,26 @@ public partial class GameController : MonoBehaviour
 	// Insert element in Pool
 	
 	public static void InsertSnowBall()
-	{	SnowBallScript snowballscript;
+	{
 
 		GameObject sb = FromDynamic(IndexSnowBall, 4 );
 		if (sb != null)
 		{		
 		
-			snowballscript = sb.GetComponent<SnowBallScript>();
-			snowballscript.Init();
+			sb.GetComponent<SnowBallScript>().Init();
 			sb.SetActiveRecursively(true); 
 		}		
 	}
 	
 	
 	public static void InsertMine( int progression, float active )
-	{	MineScript mscript;
-	
-		GameObject sb = FromDynamic(IndexMine, 16 );
-		if (sb != null)
+	{
+		GameObject mine = FromDynamic(IndexMine, 16 );
+		if (mine != null)
 		{		
-			mscript = sb.GetComponent<MineScript>();	
-
-			mscript.Init( progression, MineDebris, active);
+			mine.GetComponent<MineScript>().Init( progression, MineDebris, active);
 			
-			sb.SetActiveRecursively(true);
+			mine.SetActiveRecursively(true);
 		}		
 		
 	
@@ -544,7 +540,7 @@ public partial class GameController : MonoBehaviour
 	
 		int q;
 		Vector3 pos;
-		int end;
+		int rest;
 		
 		bool pad0 = false;
 
@@ -560,53 +556,53 @@ public partial class GameController : MonoBehaviour
 		if (alpha_f < 0.0f) alpha_f = 0.0f;
 		if (alpha_f > 1.0f) alpha_f = 1.0f;
 
-		end = Hit_Bonus;
+		rest = Hit_Bonus;
 		on_c[n++] = 60;
 
-		q = end / 1000000;
+		q = rest / 1000000;
 		if (q != 0)
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*1000000;
+			rest -= q*1000000;
 			pad0 = true;
 		}	
-		q = end / 100000;
+		q = rest / 100000;
 		if ((q != 0)||(pad0))
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*100000;
+			rest -= q*100000;
 			pad0 = true;
 		}		
-		q = end / 10000;
+		q = rest / 10000;
 		if ((q != 0)||(pad0))
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*10000;
+			rest -= q*10000;
 			pad0 = true;
 		}	
-		q = end / 1000;
+		q = rest / 1000;
 		if ((q != 0)||(pad0))
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*1000;
+			rest -= q*1000;
 			pad0 = true;
 		}	
-		q = end / 100;
+		q = rest / 100;
 		if ((q != 0)||(pad0))
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*100;
+			rest -= q*100;
 			pad0 = true;
 		}
-		q = end / 10;
+		q = rest / 10;
 		if ((q != 0)||(pad0))
 		{
 			on_c[n++] = 61 + q;	
-			end -= q*10;
+			rest -= q*10;
 			pad0 = true;
 		}	
 		
-		on_c[n++] = 61 + end;
+		on_c[n++] = 61 + rest;
 			
 
 		

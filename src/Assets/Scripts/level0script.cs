@@ -12,7 +12,7 @@ public static class level0script
 		GameController.Heros_TimeLeft = GameController.Heros_TimeLeftRom = 4 * 60 * 1000;
 
 		var btab = new byte[4096];
-		NativeCalls.InitHeroEnergyFcn((short)0, ref btab);
+		NativeCalls.InitHeroEnergyFcn(0, ref btab);
 		GameController.pathManager = new LevelPathManager(btab, 1.0f);
 		
 
@@ -81,31 +81,31 @@ public static class level0script
 		GameController.InsertDynamic(sg191, new Vector3(0			     ,-400,33970 ),	 Quaternion.identity, true);
 
 
-		int nbTest;
+		int poolIndex;
 		switch(sublevel)
 		{
 		case 0:
-			nbTest = GameController.Add_EnemyPool(0, 0, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 1, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 2, 8,true);
+			poolIndex = GameController.Add_EnemyPool(0, 0, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 1, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 2, 8,true);
 			break;
 			
 		case 1:
-			nbTest = GameController.Add_EnemyPool(0, 3, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 4, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 2, 8,true);
+			poolIndex = GameController.Add_EnemyPool(0, 3, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 4, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 2, 8,true);
 			break;
 			
 		case 2:
-			nbTest = GameController.Add_EnemyPool(0, 5, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 4, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 0, 8,true);
+			poolIndex = GameController.Add_EnemyPool(0, 5, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 4, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 0, 8,true);
 			break;
 			
 		case 3:
-			nbTest = GameController.Add_EnemyPool(0, 1, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest, 5, 8,true);
-			nbTest = GameController.Add_EnemyPool(nbTest,14, 8,true);
+			poolIndex = GameController.Add_EnemyPool(0, 1, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex, 5, 8,true);
+			poolIndex = GameController.Add_EnemyPool(poolIndex,14, 8,true);
 			
 			break;
 				

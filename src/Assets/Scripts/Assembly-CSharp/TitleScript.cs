@@ -51,16 +51,16 @@ public static class TitleScript {
 	static private void title_option_bar(float y,float tx,float ty,float c1) {
 		Vector3[] Lpos = new Vector3[4];
 		Color[] Lcol = new Color[4];
-		Lpos[2].x=(float)640-tx;
+		Lpos[2].x=640f-tx;
 		Lpos[2].y=y-ty;
 		Lpos[2].z=0f;
-		Lpos[3].x=(float)640;
+		Lpos[3].x=640f;
 		Lpos[3].y=y-ty;
 		Lpos[3].z=0f;
-		Lpos[0].x=(float)640-tx;
+		Lpos[0].x=640f-tx;
 		Lpos[0].y=y+ty;
 		Lpos[0].z=0f;
-		Lpos[1].x=(float)640;
+		Lpos[1].x=640f;
 		Lpos[1].y=y+ty;
 		Lpos[1].z=0f;
 		Lcol[2].r=1f;
@@ -74,16 +74,16 @@ public static class TitleScript {
 		Lcol[1].a=c1;
 		SpriteTitle.SetRenderingParametersIndex(2);
 		SpriteTitle.Insert2DBox(Lpos,Lcol);
-		Lpos[2].x=(float)640;
+		Lpos[2].x=640f;
 		Lpos[2].y=y-ty;
 		Lpos[2].z=0f;
-		Lpos[3].x=(float)640+tx;
+		Lpos[3].x=640f+tx;
 		Lpos[3].y=y-ty;
 		Lpos[3].z=0f;
-		Lpos[0].x=(float)640;
+		Lpos[0].x=640f;
 		Lpos[0].y=y+ty;
 		Lpos[0].z=0f;
-		Lpos[1].x=(float)640+tx;
+		Lpos[1].x=640f+tx;
 		Lpos[1].y=y+ty;
 		Lpos[1].z=0f;
 		Lcol[2].r=1f;
@@ -232,9 +232,9 @@ public static class TitleScript {
 			SpriteTitle.Insert2DSprite(new Vector3(640f,750f,0f),new Color(1f,1f,1f,TitleWordAlpha),9);
 			TitleWordAlpha+=DTF*1f;
 			if ( TitleWordAlpha>1f ) TitleWordAlpha=1f;
-			float r4 = GameController.VblCounterFloat%1.4f;
-			if ( r4>0.7f ) r4=1.4f-r4;
-			r4/=0.7f;
+			float blink = GameController.VblCounterFloat%1.4f;
+			if ( blink>0.7f ) blink=1.4f-blink;
+			blink/=0.7f;
             if (TitleRebond)
             {
                 if (!TheJoyScript.TouchZone(0, 0, 1280, 800))
@@ -244,37 +244,37 @@ public static class TitleScript {
             }
 			for ( int i=0; i<4; i++ ) {
 				SpriteTitle.SetRenderingParametersIndex(0);
-				float r5 = 1f;
-				if ( (i==0)&&(!HaveContinue) ) r5=0.5f;
+				float brightness = 1f;
+				if ( (i==0)&&(!HaveContinue) ) brightness=0.5f;
 				if ( (TitleChoix<0) || (
 					(i==TitleChoix)
 					&&((GameController.VblCounter_Display&1)>0)
 					&&(TitleChoixCpt<30)
 				) ) {
 					SpriteTitle.Insert2DSprite(new Vector3(640f+8f,(float)(400+80*i+8),0f),new Color(0f,0f,0f,TitleWordAlpha*0.5f),(i*2+GameController.DataOption.Language+1));
-					SpriteTitle.Insert2DSprite(new Vector3(640f,(float)(400+80*i),0f),new Color(r5,r5,r5,TitleWordAlpha),(i*2+GameController.DataOption.Language+1));
+					SpriteTitle.Insert2DSprite(new Vector3(640f,(float)(400+80*i),0f),new Color(brightness,brightness,brightness,TitleWordAlpha),(i*2+GameController.DataOption.Language+1));
 				}
-				if ( i==TitleLine && TitleChoix<0 ) title_option_bar(400f+80f*i,200f,30f,r4);
+				if ( i==TitleLine && TitleChoix<0 ) title_option_bar(400f+80f*i,200f,30f,blink);
 			}
 			// Ic 
 			TitleAlphaIC+=DTF*0.5f;
 			if ( TitleAlphaIC>1f ) TitleAlphaIC=1f;
 			TitleRotIC += DTF*5f;
 			if ( TitleChoix<0 ) draw_ic(1184f,704f,0.8f);
-			int r2 = -1;
-			float r3=4000f;
+			int pickedLine = -1;
+			float nearestTouch=4000f;
 			if ( TitleChoix <0 ) {
 				if ( (Joy&2u)!=0 ) {
 					GameController.JoyRebond |= 2u;
-					if ( TitleLine<3 ) r2=TitleLine+1;
+					if ( TitleLine<3 ) pickedLine=TitleLine+1;
 				}
 				if ( (Joy&1u)!=0 ) { 
 					GameController.JoyRebond |= 1u;
-					if ( TitleLine>0 ) r2=TitleLine-1;
+					if ( TitleLine>0 ) pickedLine=TitleLine-1;
 				}
 				if ( (Joy&16u)!=0 ) { 
 					GameController.JoyRebond |= 16u;
-					r2=TitleLine; 
+					pickedLine=TitleLine; 
 					if ( (TitleLine==0)&&(HaveContinue) || (TitleLine==1)||(TitleLine==2)) GameByJoystick=true;
 				}
 
@@ -303,17 +303,17 @@ public static class TitleScript {
 			if ( !TitleRebond && TitleChoix<0 ) {
 				// lecture des touchs de l'écran ?
 				for ( int i=0; i<4; i++ ) {
-					float r6 = TheJoyScript.TouchZoneY(440,400+80*i-40,400,80);
-					if ( r6>=0f && r6<r3 ) { 
-						r3=r6; 
-						r2=i;
+					float touchDistance = TheJoyScript.TouchZoneY(440,400+80*i-40,400,80);
+					if ( touchDistance>=0f && touchDistance<nearestTouch ) { 
+						nearestTouch=touchDistance; 
+						pickedLine=i;
 					}
 				}
 			}
-			if ( r2>=0 ) {
+			if ( pickedLine>=0 ) {
                 TitleRebond = true;
-				if ( r2!=TitleLine ) {
-					TitleLine=r2; 
+				if ( pickedLine!=TitleLine ) {
+					TitleLine=pickedLine; 
 					GameController.PlayExtra2D(0, GameController.GCO.SOUND_button, 1, 1);
 					GameController.VblCounterFloat=0.7f;
 				}

@@ -95,8 +95,7 @@ public class GooglePlayDownloader
 		if (!RunningOnAndroid())
 			return null;
 		
-		string str = ExZeus2JavaObject.Call<string>("GetMainObbFileLocation"); 
-		return str;
+		return ExZeus2JavaObject.Call<string>("GetMainObbFileLocation");
 	}
 
 	public static void RateUs()

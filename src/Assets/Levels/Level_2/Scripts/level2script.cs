@@ -160,9 +160,9 @@ public static class level2script {
         UnityEngine.RenderSettings.ambientLight = GameController.OriginalAmbient;
         GameController.MainLightIntensity = GameController.MainLightIntensityTarget = 0.5f;
         GameController.Heros_TimeLeft = GameController.Heros_TimeLeftRom = 1500000;
-        byte[] enemyPoolHeroBuffer = new byte[16384];
-        NativeCalls.InitHeroEnergyFcn(2, ref enemyPoolHeroBuffer);
-        GameController.pathManager = new LevelPathManager(enemyPoolHeroBuffer, 1f);
+        byte[] btab = new byte[16384];
+        NativeCalls.InitHeroEnergyFcn(2, ref btab);
+        GameController.pathManager = new LevelPathManager(btab, 1f);
         GameController.L2Derrick = (UnityEngine.GameObject) UnityEngine.Resources.Load("Derrick1Prefab");
         GameController.L2Tanker = (UnityEngine.GameObject) UnityEngine.Resources.Load("TankerPrefab");
         GameController.TheTerrain = (UnityEngine.GameObject) UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("LV2Geometry"), UnityEngine.Vector3.zero, UnityEngine.Quaternion.identity);
@@ -206,8 +206,7 @@ public static class level2script {
         }
         GameController.MainLight.light.color = new UnityEngine.Color(0.5019608f, 1f, 1f, 1f);
         GameController.MainLight.transform.rotation = UnityEngine.Quaternion.Euler(0f, 100f, 0f);
-        UnityEngine.Quaternion quaternion = UnityEngine.Quaternion.AngleAxis(10f, UnityEngine.Vector3.up);
-        UnityEngine.Vector3 vector = quaternion * UnityEngine.Vector3.forward;
+        UnityEngine.Vector3 vector = UnityEngine.Quaternion.AngleAxis(10f, UnityEngine.Vector3.up) * UnityEngine.Vector3.forward;
         vector.y = 0.3f;
         vector.Normalize();
         vector *= 10000f;
