@@ -198,7 +198,7 @@ public static class NameScript {
         endedLettersMeshRenders = new MeshRenderer[6];
         endedLetters = new byte[6];
         float xOffset = -20;
-        float yOffset = 8;
+        float letterSpacing = 8;
         for (int i = 0; i < 6; i++) {
             endedLettersGameObjects[i] = (GameObject)UnityEngine.Object.Instantiate(fontGameObjects[(int)FontWheelLetters.FontI]);
             endedLettersMeshRenders[i] = (MeshRenderer)endedLettersGameObjects[i].GetComponent(typeof(MeshRenderer));
@@ -207,7 +207,7 @@ public static class NameScript {
             endedLettersGameObjects[i].transform.position = new Vector3(xOffset, 4.5f, 50);
             endedLettersGameObjects[i].transform.localRotation = Quaternion.Euler(0, 180, 0);
             endedLetters[i] = 32;
-            xOffset += yOffset;
+            xOffset += letterSpacing;
         }
         currentEndedLetterColor = Color.white;
         currentEndedLetterFadeToColor = Color.black;
@@ -364,8 +364,7 @@ public static class NameScript {
 
     private static float getAngleForCurrentLetter() {
         float singleAngle = 360f / fontGameObjects.Length;
-        float a = singleAngle * ((int)(moveToLetter));
-        return a;
+        return singleAngle * ((int)(moveToLetter));
     }
 
     static int slideIndex = -1;
@@ -375,8 +374,7 @@ public static class NameScript {
     static float slideAngleAtStart = 0;
 
     private static float getAngleForSlide() {
-        float a = slideAngleAtStart + (slideDifference / 640.0f) * 50;
-        return a;
+        return slideAngleAtStart + (slideDifference / 640.0f) * 50;
     }
 
 
@@ -470,17 +468,17 @@ public static class NameScript {
             confirmWasPressed = false;
         }
 
-        int xpos = TheJoyScript.TouchZoneIndex(0, 400, 1280, 200);
+        int fingerIndex = TheJoyScript.TouchZoneIndex(0, 400, 1280, 200);
         bool midSlide = false;
         bool endSlide = false;
-        if (xpos != -1) { // got a touch on the slider
+        if (fingerIndex != -1) { // got a touch on the slider
             if (slideIndex == -1) { // first time
-                slideIndex = xpos;
+                slideIndex = fingerIndex;
                 slideStartPosX = TheJoyScript.ListTouchFinger[slideIndex].x;
                 slideAngleAtStart = TheWheel.transform.rotation.eulerAngles.y;
             } else {
                 midSlide = true;
-                slideCurrentPosX = TheJoyScript.ListTouchFinger[xpos].x;
+                slideCurrentPosX = TheJoyScript.ListTouchFinger[fingerIndex].x;
                 slideDifference = slideStartPosX - slideCurrentPosX;
             }
         } else {
@@ -607,8 +605,8 @@ public static class NameScript {
             if (currentEditingIndex < 6) endedLettersMeshRenders[currentEditingIndex].material.color = Color.black;
             --currentEditingIndex;
             float xOffset = -20;
-            float yOffset = 8;
-            xOffset += yOffset * currentEditingIndex;
+            float letterSpacing = 8;
+            xOffset += letterSpacing * currentEditingIndex;
 
             GameObject.DestroyObject(endedLettersGameObjects[currentEditingIndex]);
             endedLettersGameObjects[currentEditingIndex] = (GameObject)UnityEngine.Object.Instantiate(fontGameObjects[(int)FontWheelLetters.FontI]);
@@ -629,13 +627,13 @@ public static class NameScript {
         }
         int addon = (int)letter + 65;
         if ((int)letter >= (int)(FontWheelLetters.Font0) && (int)letter <= (int)(FontWheelLetters.Font9)) {
-            addon = ((int)letter - 26) + 48;
+            addon = ((int)letter - (int)(FontWheelLetters.Font0)) + 48;
         }
         if (letter == FontWheelLetters.SPC) endedLetters[currentEditingIndex] = 32;
         else endedLetters[currentEditingIndex] = (byte)(addon);
         float xOffset = -20;
-        float yOffset = 8;
-        xOffset += yOffset * currentEditingIndex;
+        float letterSpacing = 8;
+        xOffset += letterSpacing * currentEditingIndex;
 
         GameObject.DestroyObject(endedLettersGameObjects[currentEditingIndex]);
         if (letter == FontWheelLetters.SPC) {

@@ -243,9 +243,9 @@ public static class OptionScript {
 		SkySphere = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("SkySphereLevel0"), new Vector3(0f, 0f, 0f), Quaternion.identity);
 		SkySphereUV = SkySphere.renderer.material.GetTextureOffset("_BlendTex");
 		
-		Color lala = new Color( 0.38039216f, 0.59607846f, 0.9607843f, 1f);
-		SkySphere.renderer.material.color = lala;
-		SkySphereAjoutColor = lala;
+		Color skycol = new Color( 0.38039216f, 0.59607846f, 0.9607843f, 1f);
+		SkySphere.renderer.material.color = skycol;
+		SkySphereAjoutColor = skycol;
 
 		
 		SpriteRenderer.RenderingParameters[] Param = new SpriteRenderer.RenderingParameters[10];
@@ -388,10 +388,10 @@ public static class OptionScript {
 		
 		alpha = Mathf.Lerp(alpha, 1.1f, tf*2f);
 		
-		float tooto = ((GameController.VblCounter_Display)&63);
-		if(tooto>31f) tooto=63f-tooto;
-		tooto/=32f;
-		tooto = 0.5f + 0.5f*tooto;
+		float blink = ((GameController.VblCounter_Display)&63);
+		if(blink>31f) blink=63f-blink;
+		blink/=32f;
+		blink = 0.5f + 0.5f*blink;
 		
 		if(alpha>=1f)
 			alpha=1f;
@@ -412,7 +412,7 @@ public static class OptionScript {
 		}
 		
 		S.SetRenderingParametersIndex(layer);
-		S.Insert2DSprite(position, new Color(1f, 1f, 1f, alpha*tooto), spr);
+		S.Insert2DSprite(position, new Color(1f, 1f, 1f, alpha*blink), spr);
 		
 		return pressed;
 	}
@@ -657,24 +657,24 @@ public static class OptionScript {
 		
 		atPosition.x += 250f;
 		atPosition.y += 300f;
-		int soundId = (int)OptionSprites.MusicVolumeEN;
+		int spriteId = (int)OptionSprites.MusicVolumeEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.MusicVolumeJA;
+			spriteId = (int)OptionSprites.MusicVolumeJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, spriteId );
 		atPosition.x -= 250f;
 		atPosition.y -= 300f;
 		
 
 		atPosition.x += 265f;
 		atPosition.y += 500f;
-		soundId = (int)OptionSprites.SFXVolumeEN;
+		spriteId = (int)OptionSprites.SFXVolumeEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.SFXVolumeJA;
+			spriteId = (int)OptionSprites.SFXVolumeJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 500f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 500f / 2f, spriteId );
 		atPosition.x -= 265f;
 		atPosition.y -= 500f;
 
@@ -717,39 +717,39 @@ public static class OptionScript {
 
 		atPosition.x += 275f;
 		atPosition.y += 240f;
-		int soundId = (int)OptionSprites.ControlModeEN;
+		int spriteId = (int)OptionSprites.ControlModeEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.ControlModeJA;
+			spriteId = (int)OptionSprites.ControlModeJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, spriteId );
 		atPosition.x -= 275f;
 		atPosition.y -= 240f;
 		
 
-		soundId = -1;
+		spriteId = -1;
 		if( GameController.DataOption.ControlType == 0 )
 		{
-			soundId = (int)OptionSprites.GyroAndVPadEN;
+			spriteId = (int)OptionSprites.GyroAndVPadEN;
 			if( GameController.DataOption.Language == 1 )
 			{
-				soundId = (int)OptionSprites.GyroAndVPadJA;
+				spriteId = (int)OptionSprites.GyroAndVPadJA;
 			}
 		}
 		if( GameController.DataOption.ControlType == 1 )
 		{
-			soundId = (int)OptionSprites.VPadOnlyEN;
+			spriteId = (int)OptionSprites.VPadOnlyEN;
 			if( GameController.DataOption.Language == 1 )
 			{
-				soundId = (int)OptionSprites.VPadOnlyJA;
+				spriteId = (int)OptionSprites.VPadOnlyJA;
 			}
 		}
 		if( GameController.DataOption.ControlType == 2 )
 		{
-			soundId = (int)OptionSprites.ExternalControllerEN;
+			spriteId = (int)OptionSprites.ExternalControllerEN;
 			if( GameController.DataOption.Language == 1 )
 			{
-				soundId = (int)OptionSprites.ExternalControllerJA;
+				spriteId = (int)OptionSprites.ExternalControllerJA;
 			}
 		}
 		
@@ -766,11 +766,11 @@ public static class OptionScript {
 		}
 		if( GameController.DataOption.Language == 1 )
 		{
-			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], spriteId );
 		}
 		else
 		{
-			Sprite.Insert2DSprite( atPosition, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, colors[ 0 ], spriteId );
 		}
 		atPosition.x -= 900f;
 		atPosition.y -= 240f;
@@ -794,17 +794,17 @@ public static class OptionScript {
 
 		atPosition.x += 275f;
 		atPosition.y += 350f;
-		soundId = (int)OptionSprites.InvertYAxisEN;
+		spriteId = (int)OptionSprites.InvertYAxisEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.InvertYAxisJA;
+			spriteId = (int)OptionSprites.InvertYAxisJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 550f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 550f / 2f, spriteId );
 		atPosition.x -= 275f;
 		atPosition.y -= 350f;
 		
 
-		soundId = ( GameController.DataOption.ReverseYAxis == false ? offId : onId );
+		spriteId = ( GameController.DataOption.ReverseYAxis == false ? offId : onId );
 		atPosition.x += 900f;
 		atPosition.y += 330f;
 		colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
@@ -818,11 +818,11 @@ public static class OptionScript {
 		}
 		if( GameController.DataOption.Language == 1 )
 		{
-			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], spriteId );
 		}
 		else
 		{
-			Sprite.Insert2DSprite( atPosition, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, colors[ 0 ], spriteId );
 		}
 		atPosition.x -= 900f;
 		atPosition.y -= 330f;
@@ -831,12 +831,12 @@ public static class OptionScript {
 
 		atPosition.x += 255f;
 		atPosition.y += 450f;
-		soundId = (int)OptionSprites.TiltSensitivityEN;
+		spriteId = (int)OptionSprites.TiltSensitivityEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.TiltSensitivityJA;
+			spriteId = (int)OptionSprites.TiltSensitivityJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 2, 550f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 2, 550f / 2f, spriteId );
 		atPosition.x -= 255f;
 		atPosition.y -= 450f;
 		
@@ -855,10 +855,10 @@ public static class OptionScript {
 			{
 				atPosition.x += 1280f / 2f;
 				atPosition.y += 550f;
-				soundId = (int)OptionSprites.GyroCalibrateEN;
+				spriteId = (int)OptionSprites.GyroCalibrateEN;
 				if( GameController.DataOption.Language == 1 )
 				{
-					soundId = (int)OptionSprites.GyroCalibrateJA;
+					spriteId = (int)OptionSprites.GyroCalibrateJA;
 				}
 				
 				colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
@@ -870,7 +870,7 @@ public static class OptionScript {
 				{
 					colors[ 0 ] *= unselectedLineColor;
 				}
-				DrawSpriteBoxWrapped( atPosition, selectedLineColor, colors[ 0 ], withSelectedLine && selectedLine == 3, 550f / 2f, soundId );
+				DrawSpriteBoxWrapped( atPosition, selectedLineColor, colors[ 0 ], withSelectedLine && selectedLine == 3, 550f / 2f, spriteId );
 				
 				atPosition.x -= 1280f / 2f;
 				atPosition.y -= 550f;
@@ -912,16 +912,16 @@ public static class OptionScript {
 			{
 				atPosition.x += 1280f / 2f;
 				atPosition.y += 550f;
-				soundId = (int)OptionSprites.CalibrateInProgressEN;
+				spriteId = (int)OptionSprites.CalibrateInProgressEN;
 				if( GameController.DataOption.Language == 1 )
 				{
-					soundId = (int)OptionSprites.CalibrateInProgressJA;
+					spriteId = (int)OptionSprites.CalibrateInProgressJA;
 				}
 				
 				colors[ 0 ].r = 1f;
 				colors[ 0 ].g = colors[ 0 ].b = 0f;
 				colors[ 0 ].a = 1f;
-				Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], soundId );
+				Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], spriteId );
 				
 				atPosition.x -= 1280f / 2f;
 				atPosition.y -= 550f;
@@ -931,16 +931,16 @@ public static class OptionScript {
 			{
 				atPosition.x += 1280f / 2f;
 				atPosition.y += 550f;
-				soundId = (int)OptionSprites.CalibrateFinishedEN;
+				spriteId = (int)OptionSprites.CalibrateFinishedEN;
 				if( GameController.DataOption.Language == 1 )
 				{
-					soundId = (int)OptionSprites.CalibrateFinishedJA;
+					spriteId = (int)OptionSprites.CalibrateFinishedJA;
 				}
 				
 				colors[ 0 ].r = colors[ 0 ].b = 0f;
 				colors[ 0 ].g = 1f;
 				colors[ 0 ].a = 1f;
-				Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], soundId );
+				Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], spriteId );
 				
 				atPosition.x -= 1280f / 2f;
 				atPosition.y -= 550f;
@@ -953,14 +953,14 @@ public static class OptionScript {
 			{
 				atPosition.x += 1280f / 2f;
 				atPosition.y += 550f;
-				soundId = (int)OptionSprites.ConfigureKeysEN;
+				spriteId = (int)OptionSprites.ConfigureKeysEN;
 				if( GameController.DataOption.Language == 1 )
 				{
-					soundId = (int)OptionSprites.ConfigureKeysJA;
+					spriteId = (int)OptionSprites.ConfigureKeysJA;
 				}
 				
 				colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
-				DrawSpriteBoxWrapped( atPosition, selectedLineColor, colors[ 0 ], withSelectedLine && selectedLine == 3, 550f / 2f, soundId );
+				DrawSpriteBoxWrapped( atPosition, selectedLineColor, colors[ 0 ], withSelectedLine && selectedLine == 3, 550f / 2f, spriteId );
 				
 				atPosition.x -= 1280f / 2f;
 				atPosition.y -= 550f;
@@ -984,25 +984,25 @@ public static class OptionScript {
 					
 					bool buttonIsAnalog = ( ( lastKeyId & 1048576 ) == 0 );
 					
-					soundId = (int)OptionSprites.AnalogEN;
+					spriteId = (int)OptionSprites.AnalogEN;
 					if( GameController.DataOption.Language == 1 )
 					{
-						soundId = (int)OptionSprites.AnalogJA;
+						spriteId = (int)OptionSprites.AnalogJA;
 					}
 					
 					if( buttonIsAnalog )
 					{
-						soundId = (int)OptionSprites.DigitalEN;
+						spriteId = (int)OptionSprites.DigitalEN;
 						if( GameController.DataOption.Language == 1 )
 						{
-							soundId = (int)OptionSprites.DigitalJA;
+							spriteId = (int)OptionSprites.DigitalJA;
 						}
 					}
 					
 					Sprite.SetRenderingParametersIndex(0);
 					atPosition.x += 1280f / 2f;
 					atPosition.y += 645f;
-					Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], soundId );
+					Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], spriteId );
 					atPosition.x -= 1280f / 2f;
 					atPosition.y -= 645f;
 				}
@@ -1014,16 +1014,16 @@ public static class OptionScript {
 					if( GameController.DataOption.Language == 1 ) spriteSize = scaleJapaneseSprites;
 					colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
 
-					soundId = (int)OptionSprites.AlreadyMappedEN;
+					spriteId = (int)OptionSprites.AlreadyMappedEN;
 					if( GameController.DataOption.Language == 1 )
 					{
-						soundId = (int)OptionSprites.AlreadyMappedJA;
+						spriteId = (int)OptionSprites.AlreadyMappedJA;
 					}
 					
 					Sprite.SetRenderingParametersIndex(0);
 					atPosition.x += 1280f / 2f;
 					atPosition.y += 645f;
-					Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], soundId );
+					Sprite.Insert2DSprite( atPosition, spriteSize, colors[ 0 ], spriteId );
 					atPosition.x -= 1280f / 2f;
 					atPosition.y -= 645f;
 				}
@@ -1171,23 +1171,23 @@ public static class OptionScript {
 		}
 		
 		
-		int soundId;
+		int spriteId;
 
 
 		//splash
 		atPosition.x += 285f;
 		atPosition.y += 240f;
-		soundId = (int)OptionSprites.SplashScreenEN;
+		spriteId = (int)OptionSprites.SplashScreenEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.SplashScreenJA;
+			spriteId = (int)OptionSprites.SplashScreenJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 0, 550f / 2f, spriteId );
 		atPosition.x -= 285f;
 		atPosition.y -= 240f;
 		
 		
-		soundId = ( GameController.DataOption.SkipSplashScreen == false ? onId : offId );
+		spriteId = ( GameController.DataOption.SkipSplashScreen == false ? onId : offId );
 		atPosition.x += 900f;
 		atPosition.y += 220f;
 		colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
@@ -1201,11 +1201,11 @@ public static class OptionScript {
 		}
 		if( GameController.DataOption.Language == 1 )
 		{
-			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], spriteId );
 		}
 		else
 		{
-			Sprite.Insert2DSprite( atPosition, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, colors[ 0 ], spriteId );
 		}
 		atPosition.x -= 900;
 		atPosition.y -= 220;
@@ -1214,17 +1214,17 @@ public static class OptionScript {
 		//score
 		atPosition.x += 285f;
 		atPosition.y += 375f;
-		soundId = (int)OptionSprites.OnlineScoreEN;
+		spriteId = (int)OptionSprites.OnlineScoreEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.OnlineScoreJA;
+			spriteId = (int)OptionSprites.OnlineScoreJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 530f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 1, 530f / 2f, spriteId );
 
 		atPosition.x -= 285f;
 		atPosition.y -= 375f;
 		
-		soundId = ( GameController.DataOption.LocalPlay == false ? onId : offId );
+		spriteId = ( GameController.DataOption.LocalPlay == false ? onId : offId );
 		atPosition.x += 900f;
 		atPosition.y += 355f;
 		colors[ 0 ].r = colors[ 0 ].g = colors[ 0 ].b = colors[ 0 ].a = 1f;
@@ -1238,11 +1238,11 @@ public static class OptionScript {
 		}
 		if( GameController.DataOption.Language == 1 )
 		{
-			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, scaleJapaneseSprites, colors[ 0 ], spriteId );
 		}
 		else
 		{
-			Sprite.Insert2DSprite( atPosition, colors[ 0 ], soundId );
+			Sprite.Insert2DSprite( atPosition, colors[ 0 ], spriteId );
 		}
 		atPosition.x -= 900;
 		atPosition.y -= 355;
@@ -1252,12 +1252,12 @@ public static class OptionScript {
 		//country
 		atPosition.x += 360f;
 		atPosition.y += 500f;
-		soundId = (int)OptionSprites.CountryEN;
+		spriteId = (int)OptionSprites.CountryEN;
 		if( GameController.DataOption.Language == 1 )
 		{
-			soundId = (int)OptionSprites.CountryJA;
+			spriteId = (int)OptionSprites.CountryJA;
 		}
-		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 2, 350f / 2f, soundId );
+		DrawSpriteBoxWrapped( atPosition, selectedLineColor, unselectedLineColor, withSelectedLine && selectedLine == 2, 350f / 2f, spriteId );
 		atPosition.x -= 360f;
 		atPosition.y -= 500f;
 		
@@ -1485,8 +1485,7 @@ public static class OptionScript {
 		{
 			atPosition.x += 500f;
 			atPosition.y += 254f;
-			float f = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.MusicVolume );
-			GameController.DataOption.MusicVolume = f;
+			GameController.DataOption.MusicVolume = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.MusicVolume );
 			atPosition.x -= 500f;
 			atPosition.y -= 254f;
 			
@@ -1503,8 +1502,7 @@ public static class OptionScript {
 		{
 			atPosition.x += 500f;
 			atPosition.y += 454f;
-			float f = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.SfxVolume );
-			GameController.DataOption.SfxVolume = f;
+			GameController.DataOption.SfxVolume = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.SfxVolume );
 			atPosition.x -= 500f;
 			atPosition.y -= 454f;
 
@@ -1579,10 +1577,10 @@ public static class OptionScript {
 			{
 				atPosition.x += 900f;
 				atPosition.y += 240f;
-				bool vibriChange = CheckInputButtonSpriteCentered( atPosition, ref touchRebound, 600 );
-				if( vibriChange == true || ( Joy & 12u ) != 0 )
+				bool controlModeChange = CheckInputButtonSpriteCentered( atPosition, ref touchRebound, 600 );
+				if( controlModeChange == true || ( Joy & 12u ) != 0 )
 				{
-					if( vibriChange == true )
+					if( controlModeChange == true )
 					{
 						GameController.DataOption.ControlType += 1;
 						if( GameController.DataOption.ControlType >= 3 )
@@ -1646,8 +1644,7 @@ public static class OptionScript {
 			{
 				atPosition.x += 575f;
 				atPosition.y += 405f;
-				float f = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.TiltSensivity );
-				GameController.DataOption.TiltSensivity = f;
+				GameController.DataOption.TiltSensivity = CheckInputProgressBar( atPosition, Joy, ref rebound, GameController.DataOption.TiltSensivity );
 				atPosition.x -= 575f;
 				atPosition.y -= 405f;
 			}
@@ -1862,7 +1859,7 @@ public static class OptionScript {
         {
             if( ( Joy & 2u ) != 0 )
             {
-                if (selectedLine < (int)3 - 1)
+                if (selectedLine < 3 - 1)
                 {
                     selectedLine += 1;
                     lineChanged = true;
@@ -1947,8 +1944,8 @@ public static class OptionScript {
 		{
 			atPosition.x += 900f;
 			atPosition.y += 519f;
-			bool countryChange = CheckInputButtonSpriteCentered( atPosition, ref touchRebound, 250 );
-			if( countryChange == true || ( Joy & 12u ) != 0 )
+			bool languageChange = CheckInputButtonSpriteCentered( atPosition, ref touchRebound, 250 );
+			if( languageChange == true || ( Joy & 12u ) != 0 )
 			{
 				if( GameController.DataOption.Language == 0 )
 				{
@@ -1972,7 +1969,7 @@ public static class OptionScript {
         {
             if( ( Joy & 2u ) != 0 )
             {
-                if (selectedLine < (int)2 - 1)
+                if (selectedLine < 2 - 1)
                 {
                     selectedLine += 1;
                     lineChanged = true;
@@ -2051,11 +2048,11 @@ public static class OptionScript {
 		int touchId = TheJoyScript.TouchZoneIndex( ( int )atPosition.x, ( int )atPosition.y - 20, 620, 100 );
 		if( touchId != -1 )
 		{
-			float coucouFloat = TheJoyScript.ListTouchFinger[ touchId ].x - atPosition.x - 10f;
-			if( coucouFloat >= 0f )
+			float sliderValue = TheJoyScript.ListTouchFinger[ touchId ].x - atPosition.x - 10f;
+			if( sliderValue >= 0f )
 			{
-				coucouFloat /= 590f;
-				defVal = Mathf.Clamp( coucouFloat, 0f, 1f );
+				sliderValue /= 590f;
+				defVal = Mathf.Clamp( sliderValue, 0f, 1f );
 			}
 		}
 
@@ -2289,8 +2286,7 @@ public static class OptionScript {
 						}
 						LerpFromSkyRotation = GameController.TheCamera.transform.rotation;
 						LerpToSkyRotation = GameController.TheCamera.transform.rotation;
-						Quaternion turn = Quaternion.Euler( new Vector3( 0f, 30f, 0f ) );
-						LerpToSkyRotation *= turn;
+						LerpToSkyRotation *= Quaternion.Euler( new Vector3( 0f, 30f, 0f ) );
 						PageMovement = 1f;
 						PageLerpValue = 0f;
 						selectedLine = 0;
@@ -2342,8 +2338,7 @@ public static class OptionScript {
 							PageMovement = -1f;
 							LerpFromSkyRotation = GameController.TheCamera.transform.rotation;
 							LerpToSkyRotation = GameController.TheCamera.transform.rotation;
-							Quaternion turn = Quaternion.Euler( new Vector3( 0f, -30f, 0f ) );
-							LerpToSkyRotation *= turn;
+							LerpToSkyRotation *= Quaternion.Euler( new Vector3( 0f, -30f, 0f ) );
 							PageLerpValue = 0f;
 						}
 						ButtonRightEnable = true;

@@ -216,7 +216,7 @@ public partial class GameController : MonoBehaviour {
         QualitySettings.vSyncCount = 0;
         Application.targetFrameRate = RefreshRate;
 
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // audiosource
         AudioSource[] r = GetComponents<AudioSource>();

@@ -74,7 +74,7 @@ public static class HighscoreScript
         SkySphereUV = SkySphere.renderer.material.GetTextureOffset("_BlendTex");
 
         // Rajout couleur ciel
-        Color    AjoutColor = new Color((float)0.38039216f, (float)0.59607846f, (float)0.96078431f, (float)1.0f);
+        Color    AjoutColor = new Color(0.38039216f, 0.59607846f, 0.96078431f, 1.0f);
      
         SkySphere.renderer.material.color = AjoutColor;
         SkySphereAjoutColor = AjoutColor;
@@ -401,10 +401,10 @@ public static class HighscoreScript
                         noTouchCounter = 100;
                         yPositionAtStart = currentYPos;
 
-                        float absWel = Mathf.Abs(valueDelta);
+                        float absDelta = Mathf.Abs(valueDelta);
                         strokeIsDownward = valueDelta > 0 ? true : false;
 
-                        if (absWel > 50)
+                        if (absDelta > 50)
                         {
                             valueDelta *= 3.5f;
                             lerpToRate = 0.15f;
